@@ -3,6 +3,16 @@ using System;
 
 namespace DriverLib
 {
+    public delegate void MuteHandler(bool mute);
+    public delegate void VolumeHandler(int delta);
+    public delegate void MixerProcessingHandler(bool process);
+    public delegate void KeypadHandler(KeypadEnu key);
+
+    public enum KeypadEnu
+    {
+        Keypad0 = 0, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9, KeypadHash, KeypadStar, KeypadClear, KeypadRedial, KeypadRed
+    }
+
     /// <summary>
     /// Base for handset drivers: the virtual methods do nothing here, and the fire methods raise
     /// each event only when a handler is attached.
@@ -71,6 +81,10 @@ namespace DriverLib
 
 
         public virtual void shutdown()
+        {
+        }
+
+        public virtual void Dispose()
         {
         }
 

@@ -434,4 +434,24 @@ namespace DriverLib
         [System.ComponentModel.DefaultValue(-1)]
         public int ReturnCode { get; set; }
     }
+    [Serializable]
+    public class EvtHeadsetConnected
+    {
+        [System.ComponentModel.DefaultValue(-1)]
+        public int SFID { get; set; }
+        public string HeadsetName { get; set; }
+        public string HeadsetPath { get; set; }//"wired" or "bluetooth" or "not headset"
+        public string HeadsetType { get; set; }
+    }
+
+    [Serializable]
+    public class EvtHeadsetDisconnected : EvtHeadsetConnected
+    {
+    }
+
+    [Serializable]
+    public class EvtInCallAcceptedOnOffHook : CallIDT
+    {
+        public string HeadsetPath { get; set; }//"wired" or "bluetooth" or "not headset"
+    }
 }

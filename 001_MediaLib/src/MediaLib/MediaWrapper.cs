@@ -1,4 +1,3 @@
-using AUtils;
 using System;
 using System.Runtime.InteropServices;
 using System.Collections;
@@ -6,7 +5,6 @@ using System.Data;
 using System.Timers;
 using DriverLib;
 using NLog;
-using GNDeviceInterface;
 using System.Text;
 using System.IO;
 using HIDLibrary;
@@ -35,7 +33,7 @@ namespace MediaLib
         public delegate void HookHandler([param: MarshalAs(UnmanagedType.U1)] bool hook);
         public enum Keypad : int
         {
-            Keypad0 = 0, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9, KeypadHash, KeypadStar, KeypadClear, KeypadRedial, KeypadRed
+            Keypad0 = 0, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9, KeypadHash, KeypadStar, KeypadClear, KeypadRedial, KeypadRed, KeypadUp, KeypadRight, KeypadDown
         }
         public delegate void KeypadHandler(Keypad key);
         public delegate void MixerHandler(int levelIn, int levelOut);
@@ -127,6 +125,7 @@ namespace MediaLib
             if (newVolume > 65535) newVolume = 65535;
             else if (newVolume < 0) newVolume = 0;
             setOutputVolume(newVolume);
+            myMixer.levelChanged();
         }
 
         /// <summary>
@@ -146,7 +145,7 @@ namespace MediaLib
 
             if (!mySilentMode)
                 if (myBusyLight != null)
-                    myBusyLight.setState(BusyLight.LightState.STATE_PRESENCE);
+                    myBusyLight.setState(BusyLight.LightState.IDLE);
         }
 
         /// <summary>
@@ -359,7 +358,7 @@ namespace MediaLib
 
             if (!mySilentMode)
                 if (myBusyLight != null)
-                    myBusyLight.setState(BusyLight.LightState.STATE_RINGING);
+                    myBusyLight.setState(BusyLight.LightState.RING_START);
 
         }
 
@@ -439,7 +438,7 @@ namespace MediaLib
                 EMStreamStreamStop(myRingerStream);
             if (!mySilentMode)
                 if (myBusyLight != null)
-                    myBusyLight.setState(BusyLight.LightState.STATE_IDLE);
+                    myBusyLight.setState(BusyLight.LightState.RING_STOP);
         }
 
         public void stopRingTest()
@@ -486,7 +485,7 @@ namespace MediaLib
 
                             if (!mySilentMode)
                                 if (myBusyLight != null)
-                                    myBusyLight.setState(BusyLight.LightState.STATE_SPEECH);
+                                    myBusyLight.setState(BusyLight.LightState.TONE_STOP);
 
                             if (myDriver != null)
                                 myDriver.setToneActive(false);
@@ -586,7 +585,7 @@ namespace MediaLib
 
                         if (!mySilentMode)
                             if (myBusyLight != null)
-                                myBusyLight.setState(BusyLight.LightState.STATE_TONE);
+                                myBusyLight.setState(BusyLight.LightState.TONE_START);
 
                         break;
                     }
@@ -630,7 +629,7 @@ namespace MediaLib
             if (deleg != null) deleg(false);
             if (!mySilentMode)
                 if (myBusyLight != null)
-                    myBusyLight.setState(BusyLight.LightState.STATE_CALL_END);
+                    myBusyLight.setState(BusyLight.LightState.SPEECH_STOP);
 
             if (myDriver != null)
                 myDriver.setSpeechActive(false);

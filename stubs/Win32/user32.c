@@ -1,0 +1,206 @@
+/* Stands in for user32.dll (Windows) under Mono on Linux: the entry points the program and its
+   control library call. A window handle from Mono's WinForms is the X id of the control's client
+   window, whose parent is the control's whole window; the X work goes through a display of its own. */
+#include <stdint.h>
+#include <X11/Xlib.h>
+#include <X11/keysym.h>
+
+typedef struct { int x, y; } POINT;
+int GdipCreateFromXDrawable_linux(Drawable drawable, Display *display, void **graphics);
+int GdipDeleteGraphics(void *graphics);
+
+static Display *dpy(void)
+{
+	static Display *d;
+	return d ? d : (d = XOpenDisplay(NULL));
+}
+
+static Window whole(Display *d, Window w)
+{
+	Window root, parent, *kids;
+	unsigned n;
+	if (!XQueryTree(d, w, &root, &parent, &kids, &n))
+		return w;
+	if (kids)
+		XFree(kids);
+	return parent == root ? w : parent;
+}
+
+int GetSystemMetrics(int index)
+{
+	Display *d = dpy();
+	if (!d)
+		return 0;
+	if (index == 78) /* SM_CXVIRTUALSCREEN */
+		return DisplayWidth(d, DefaultScreen(d));
+	return index == 17 ? DisplayHeight(d, DefaultScreen(d)) : 0; /* SM_CYFULLSCREEN */
+}
+
+/* Hot keys: a key combination belongs to one registration at a time. */
+static struct { void *hwnd; int id, mods, vk; } keys[64];
+static int nkeys;
+
+int RegisterHotKey(void *hwnd, int id, int mods, int vk)
+{
+	for (int i = 0; i < nkeys; i++)
+		if (keys[i].mods == mods && keys[i].vk == vk)
+			return 0;
+	if (nkeys == 64)
+		return 0;
+	keys[nkeys].hwnd = hwnd, keys[nkeys].id = id, keys[nkeys].mods = mods, keys[nkeys++].vk = vk;
+	return 1;
+}
+
+int UnregisterHotKey(void *hwnd, int id)
+{
+	for (int i = 0; i < nkeys; i++)
+		if (keys[i].hwnd == hwnd && keys[i].id == id) {
+			keys[i] = keys[--nkeys];
+			return 1;
+		}
+	return 0;
+}
+
+/* The caret: one owner window, a size, a position, and a hide count (it starts hidden). */
+static struct { void *hwnd; int width, height, x, y, hidden; } caret;
+
+int CreateCaret(void *hwnd, void *bitmap, int width, int height)
+{
+	caret.hwnd = hwnd, caret.width = width, caret.height = height;
+	caret.x = caret.y = 0, caret.hidden = 1;
+	return 1;
+}
+
+int ShowCaret(void *hwnd)
+{
+	if (!caret.hwnd || hwnd != caret.hwnd)
+		return 0;
+	if (caret.hidden)
+		caret.hidden--;
+	return 1;
+}
+
+int HideCaret(void *hwnd)
+{
+	if (!caret.hwnd || hwnd != caret.hwnd)
+		return 0;
+	caret.hidden++;
+	return 1;
+}
+
+int SetCaretPos(int x, int y)
+{
+	if (!caret.hwnd)
+		return 0;
+	caret.x = x, caret.y = y;
+	return 1;
+}
+
+/* A key press or release (flag 2) sent to the window that has the keyboard focus; Control
+   (0x11) held by an earlier press goes with the later keys. */
+void keybd_event(unsigned char vk, unsigned char scan, unsigned flags, void *extra)
+{
+	static unsigned held;
+	Display *d = dpy();
+	XKeyEvent e = { 0 };
+	int revert;
+	unsigned mask = vk == 0x11 ? ControlMask : 0;
+	if (!d)
+		return;
+	XGetInputFocus(d, &e.window, &revert);
+	e.type = flags & 2 ? KeyRelease : KeyPress;
+	e.display = d, e.root = DefaultRootWindow(d), e.same_screen = True, e.state = held;
+	e.keycode = XKeysymToKeycode(d, vk == 0x11 ? XK_Control_L : vk | 0x20);
+	held = flags & 2 ? held & ~mask : held | mask;
+	if (e.window != None && e.window != PointerRoot)
+		XSendEvent(d, e.window, True, KeyPressMask | KeyReleaseMask, (XEvent *)&e);
+	XFlush(d);
+}
+
+int SetForegroundWindow(Window hwnd)
+{
+	Display *d = dpy();
+	XWindowAttributes a;
+	if (!d || !XGetWindowAttributes(d, hwnd, &a) || a.map_state != IsViewable)
+		return 0;
+	XRaiseWindow(d, whole(d, hwnd));
+	XSetInputFocus(d, hwnd, RevertToParent, CurrentTime);
+	XFlush(d);
+	return 1;
+}
+
+/* Shows (any command but SW_HIDE, 0) or hides the window; gives whether it was visible. */
+int ShowWindow(Window hwnd, int cmd)
+{
+	Display *d = dpy();
+	XWindowAttributes a;
+	if (!d || !XGetWindowAttributes(d, whole(d, hwnd), &a))
+		return 0;
+	if (cmd)
+		XMapWindow(d, hwnd), XMapWindow(d, whole(d, hwnd));
+	else
+		XUnmapWindow(d, whole(d, hwnd));
+	XFlush(d);
+	return a.map_state != IsUnmapped;
+}
+
+/* Shows the window, or hides it with AW_HIDE (0x10000), at once: no animation is drawn. */
+int AnimateWindow(Window hwnd, int time, int flags)
+{
+	ShowWindow(hwnd, !(flags & 0x10000));
+	return 1;
+}
+
+/* Only the z-order part the callers use: HWND_TOPMOST (-1) raises the window. */
+int SetWindowPos(Window hwnd, intptr_t after, int x, int y, int cx, int cy, int flags)
+{
+	Display *d = dpy();
+	if (!d)
+		return 0;
+	if (after == -1)
+		XRaiseWindow(d, whole(d, hwnd));
+	XFlush(d);
+	return 1;
+}
+
+/* The deepest mapped window under the screen point. */
+Window WindowFromPoint(POINT p)
+{
+	Display *d = dpy();
+	Window root, w, child;
+	int x, y;
+	if (!d)
+		return 0;
+	for (root = w = DefaultRootWindow(d); XTranslateCoordinates(d, root, w, p.x, p.y, &x, &y, &child) && child; )
+		w = child;
+	return w;
+}
+
+/* A window DC is a GDI+ graphics of libgdiplus (what Mono's Graphics.FromHdc takes) over the
+   handle's own window: drawing on the whole window would stay hidden under it. */
+void *GetWindowDC(Window hwnd)
+{
+	Display *d = dpy();
+	void *g = NULL;
+	if (d && GdipCreateFromXDrawable_linux(hwnd, d, &g))
+		g = NULL;
+	return g;
+}
+
+int ReleaseDC(Window hwnd, void *hdc)
+{
+	if (!hdc)
+		return 0;
+	GdipDeleteGraphics(hdc);
+	XFlush(dpy());
+	return 1;
+}
+
+/* No window procedure of Mono's WinForms is reachable from here: every message is unknown. */
+intptr_t SendMessage(Window hwnd, unsigned msg, intptr_t wparam, intptr_t lparam) { return 0; }
+int PostMessage(Window hwnd, unsigned msg, uintptr_t wparam, uintptr_t lparam) { return 0; }
+
+/* A hook is remembered by its procedure; X gives no input of other programs to call it with. */
+void *SetWindowsHookEx(int type, void *proc, void *module, int thread) { return proc; }
+int UnhookWindowsHookEx(void *hook) { return hook != NULL; }
+intptr_t CallNextHookEx(void *hook, int code, intptr_t wparam, intptr_t lparam) { return 0; }
