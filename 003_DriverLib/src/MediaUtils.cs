@@ -9,6 +9,7 @@ namespace DriverLib
 
     public class MediaUtils
     {
+        private static bool ourDucked;
 
         /// <summary>
         /// When a ducking preference is stored, opts this program's own audio sessions out of
@@ -78,7 +79,7 @@ namespace DriverLib
 
         /// <summary>
         /// Applies the stored preference to other programs' sessions on the first active output
-        /// device whose name contains name: 1 lowers volume, 2 mutes or unmutes by duckOn, and any
+        /// device whose name contains name: 1 lowers or restores volume, 2 mutes or unmutes, by duckOn; any
         /// other value does nothing.
         /// </summary>
         public static void onDuck(String name, bool duckOn)
@@ -132,11 +133,12 @@ namespace DriverLib
                                                             case 1:
                                                                 {
                                                                     // Takes 80% of the volume away, e.g. 0.5 becomes
-                                                                    // 0.1. This runs for both duckOn values, so turning
-                                                                    // ducking off lowers the volume again instead of
-                                                                    // restoring it.
+                                                                    // 0.1, and gives it back when ducking is turned
+                                                                    // off; a repeated call changes nothing.
+                                                                    if (duckOn == ourDucked)
+                                                                        break;
                                                                     float tmp = ((float)simpleAudioVolume.MasterVolume / (float)100) * 80;
-                                                                    simpleAudioVolume.MasterVolume = simpleAudioVolume.MasterVolume - tmp;
+                                                                    simpleAudioVolume.MasterVolume = duckOn ? simpleAudioVolume.MasterVolume - tmp : Math.Min(1f, simpleAudioVolume.MasterVolume * 5);
                                                                     break;
                                                                 }
                                                             case 2:
@@ -159,6 +161,7 @@ namespace DriverLib
                                 }
                             }
                             // Only the first matching device is handled.
+                            ourDucked = duckOn;
                             return;
                         }
                     }

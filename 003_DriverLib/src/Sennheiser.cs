@@ -259,8 +259,8 @@ namespace DriverLib
                 // Read data from the remote device.  
                 int bytesRead = client.EndReceive(ar);
 
-                // A zero-byte read means the peer closed the connection. Here the read is simply
-                // posted again on the same socket.
+                // A zero-byte read means the peer closed the connection, so no read is posted again
+                // (posting it would return zero bytes at once, over and over).
                 if (bytesRead > 0)
                 {
                     // There might be more data, so store the data received so far.  
@@ -268,25 +268,22 @@ namespace DriverLib
                     try
                     {
                         state.sb.Append(Encoding.UTF8.GetString(state.buffer, 0, bytesRead));
-                        // The next read is posted before this buffer is parsed. Its callback can
-                        // run on another thread while handleResponse is still working, and both
-                        // share the same StateObject buffer and builder.
-                        client.BeginReceive(state.buffer, 0, StateObject.BufferSize, SocketFlags.None,new AsyncCallback(receiveCallback), state);
                         NLog.LogManager.GetCurrentClassLogger().Debug("recv\t\t" + state.sb.ToString().TrimEnd(new char[] { '\n', '\r' }));
                         // Each message from the SDK ends in CRLF, so CRLF is turned into '\0' and
-                        // used as the separator. A buffer holding "<A/>\r\n<B/>\r\n" becomes
-                        // "<A/>", "<B/>" and an empty tail, and the empty tail is skipped.
-                        foreach (String req in state.sb.ToString().Replace("\r\n", "\0").Split('\0'))
+                        // used as the separator. A buffer holding "<A/>\r\n<B" becomes "<A/>" and
+                        // the tail "<B", which stays in the builder until the next read ends it.
+                        String[] reqs = state.sb.ToString().Replace("\r\n", "\0").Split('\0');
+                        state.sb.Clear().Append(reqs[reqs.Length - 1]);
+                        for (int i = 0; i < reqs.Length - 1; i++)
                         {
-                            if (!String.IsNullOrEmpty(req))
+                            if (!String.IsNullOrEmpty(reqs[i]))
                             {
-                                handleResponse(req);
+                                handleResponse(reqs[i]);
                             }
                         }
-                        // The whole builder is cleared after one pass. A message split across two
-                        // reads is never joined with its second half, so each half goes to
-                        // handleResponse alone and fails to parse.
-                        state.sb.Clear();
+                        // The next read is posted only now, so it does not share the buffer and
+                        // builder with this pass.
+                        client.BeginReceive(state.buffer, 0, StateObject.BufferSize, SocketFlags.None,new AsyncCallback(receiveCallback), state);
                     }
                     catch(Exception ex)
                     {
@@ -294,18 +291,6 @@ namespace DriverLib
 
                     }
 
-                }
-                else
-                {
-                    try
-                    {
-                        client.BeginReceive(state.buffer, 0, StateObject.BufferSize, SocketFlags.None,
-                        new AsyncCallback(receiveCallback), state);
-                    }
-                    catch (Exception ex)
-                    {
-                        Trace.TraceInformation("client.BeginReceive -> exception caught=" + ex.ToString());
-                    }
                 }
             }
             catch (ObjectDisposedException)
