@@ -18,8 +18,8 @@ namespace Elderix.Suite.GuiLib
 
         public enum ActivationState
         {
-            Active,
-            Inactive
+            ACTIVE,
+            INACTIVE
         }
     }
 
@@ -89,7 +89,7 @@ namespace Elderix.Suite.GuiLib
             SetStyle(ControlStyles.UserPaint, true);
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 			m_state = ButtonState.Normal;
-			m_ActiveState = ActivationState.Inactive;
+			m_ActiveState = ActivationState.INACTIVE;
             // The control starts at the size of the normal bitmap, so every button state is
             // assumed to share that size.
             this.Size = bmpNormal.Size;
@@ -115,13 +115,13 @@ namespace Elderix.Suite.GuiLib
                 case ButtonState.Normal:
                     // ActiveState only swaps which bitmap set is used. The hover and press
                     // behaviour is the same in both states.
-                    image = m_ActiveState == ActivationState.Inactive? bmpNormal : bmpNormalA;
+                    image = m_ActiveState == ActivationState.INACTIVE? bmpNormal : bmpNormalA;
                     break;
                 case ButtonState.Hover:
-                    image = m_ActiveState == ActivationState.Inactive ? bmpHover : bmpHoverA;
+                    image = m_ActiveState == ActivationState.INACTIVE ? bmpHover : bmpHoverA;
                     break;
                 case ButtonState.Pushed:
-                    image = m_ActiveState == ActivationState.Inactive ? bmpPushed : bmpPushedA;
+                    image = m_ActiveState == ActivationState.INACTIVE ? bmpPushed : bmpPushedA;
                     break;
             }
 

@@ -310,7 +310,10 @@ namespace Elderix.Suite.GuiLib
         /// </summary>
         public override void Draw(Graphics g, Rectangle rect, AColumnHeader colHeader)
         {
-            ForeColor = m_visited ? m_visitedColor : m_linkColor;
+            Color color = m_visited ? m_visitedColor : m_linkColor;
+            // Set only on a change: under Mono every set repaints the list, which draws again.
+            if (ForeColor != color)
+                ForeColor = color;
             Underlined = true;
             base.Draw(g, rect, colHeader);
         }

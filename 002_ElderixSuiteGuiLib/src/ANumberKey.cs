@@ -10,7 +10,7 @@ namespace Elderix.Suite.GuiLib
     {
         public enum ButtonState
         {
-            Normal, Hover, Pushed
+            NORMAL, Hover, Pushed
         }
 
         ~ANumberKey()
@@ -75,7 +75,7 @@ namespace Elderix.Suite.GuiLib
             SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
             SetStyle(ControlStyles.UserPaint, true);
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
-            m_state = ButtonState.Normal;
+            m_state = ButtonState.NORMAL;
             Size = bmpNormal.Size;
         }
 
@@ -88,7 +88,7 @@ namespace Elderix.Suite.GuiLib
 
             switch(State)
             {
-                case ButtonState.Normal:
+                case ButtonState.NORMAL:
                     b = bmpNormal;
                     break;
                 case ButtonState.Hover:
@@ -127,7 +127,7 @@ namespace Elderix.Suite.GuiLib
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            State = ButtonState.Normal;
+            State = ButtonState.NORMAL;
             base.OnMouseUp(e);
         }
 
@@ -151,7 +151,7 @@ namespace Elderix.Suite.GuiLib
                 if(!ClientRectangle.Contains(e.Location))
                 {
                     Capture = false;
-                    State = ButtonState.Normal;
+                    State = ButtonState.NORMAL;
                 }
             }
             base.OnMouseMove(e);
@@ -160,7 +160,7 @@ namespace Elderix.Suite.GuiLib
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
-            State = ButtonState.Normal;
+            State = ButtonState.NORMAL;
         }
     }
 }

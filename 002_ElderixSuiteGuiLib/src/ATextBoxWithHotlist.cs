@@ -1,7 +1,7 @@
 #region namespaces
 
 using Elderix.Lib.Utils;
-using Elderix.Lib.Utils.Win32;
+using static Elderix.Lib.Utils.Win32;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -176,6 +176,8 @@ namespace Elderix.Suite.GuiLib {
 			// not close the list.
 			m_hotlistRect = new Rectangle(Parent.PointToScreen(new Point(Left + HotlistSideOffset, (Bottom + 2))), new Size(Width + Math.Abs(HotlistSideOffset) * 2, m_hotList.MinimumSize.Height + 7));
 			m_hotList.Show(m_hotlistRect);
+			// Mono focuses a shown form despite ShowWithoutActivation; the typing stays here.
+			Focus();
 			m_hotList.AdjustHeight(m_hotList.List.Items.Count);
 
 			// A new filter is added on every show and removed on hide, so ShowHotlist and
@@ -239,7 +241,7 @@ namespace Elderix.Suite.GuiLib {
 
 			// Losing focus to a click inside the list must not close it before the click selects
 			// an item.
-			if (m_hotlistActive && m_hotList.Visible && !m_hotlistRect.Contains(MousePosition)) {
+			if (m_hotlistActive && m_hotList.Visible && !m_hotlistRect.Contains(MousePosition) && !m_hotList.ContainsFocus) {
 				IsItemSelected = false;
 				HideHotlist();
 			}

@@ -48,7 +48,10 @@ namespace Elderix.Suite.GuiLib
         Message,
         VoiceMail,
         Redial,
-        MessageWaitingIndication
+        MessageWaitingIndication,
+        Handfree,
+        Headset,
+        None
     }
     public delegate void FoxKeyClickedEventHandler(object sender, FoxKeyEventArgs e);
 
