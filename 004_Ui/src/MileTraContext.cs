@@ -88,6 +88,12 @@ class MileTraContext : ApplicationContext
     // static methods
     //
 
+    [System.STAThread]
+    static void Main()
+    {
+        Application.Run(getInstance());
+    }
+
     public static MileTraContext getInstance()
     {
         // This lazy singleton has no locking. The first call has to come from the startup thread.

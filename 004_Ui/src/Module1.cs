@@ -2,28 +2,19 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
-using f;
 
-internal class Module1
+internal partial class Module1
 {
     /// <summary>
     /// FixedAddressValueType keeps each of these static fields at one address for the life of the
     /// domain, so native code can hold a pointer to it across garbage collections.
     /// </summary>
     [FixedAddressValueType]
-    internal static Progress progress1;
-    [FixedAddressValueType]
     internal static int value1;
-    [FixedAddressValueType]
-    internal static Progress progress2;
     [FixedAddressValueType]
     internal static int value2;
     [FixedAddressValueType]
-    internal static Progress progress3;
-    [FixedAddressValueType]
     internal static bool flag;
-    [FixedAddressValueType]
-    internal static Progress progress4;
     /// <summary>
     /// The high bit of the result is set while the key is down; the low bit only reports a press
     /// since an earlier call.
@@ -196,3 +187,8 @@ internal class Module1
     [SuppressUnmanagedCodeSecurity]
     internal static extern int isprint(int _C);
 }
+
+// The Windows SDK structures the imports above point to (sizes as in the SDK).
+[StructLayout(LayoutKind.Sequential, Size = 16)] internal struct RECT { }
+[StructLayout(LayoutKind.Sequential, Size = 28)] internal struct _MIB_IPADDRTABLE { }
+[StructLayout(LayoutKind.Sequential, Size = 56)] internal struct _MIB_IPFORWARDROW { }

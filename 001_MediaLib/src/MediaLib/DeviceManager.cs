@@ -50,7 +50,8 @@ namespace MediaLib
 			// HWND_MESSAGE (-3) as parent makes a message-only window: it has no UI and still
 			// receives WM_DEVICECHANGE.
 			IntPtr HWND_MESSAGE = new IntPtr(-3);
-			m.Parent = HWND_MESSAGE;
+			// Mono's X11 driver knows no message-only parent: there a plain hidden window, which needs a caption.
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT) m.Parent = HWND_MESSAGE; else m.Caption = "";
 			CreateHandle(m);
 		}
 

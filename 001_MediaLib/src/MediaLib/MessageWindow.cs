@@ -59,7 +59,7 @@ namespace MediaLib
             var HWND_MESSAGE = new IntPtr(-3);
             // Parent -3 (HWND_MESSAGE) makes a message-only window, which is never shown and
             // receives no broadcast messages, only messages posted to its handle.
-            p.Parent = HWND_MESSAGE;
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) p.Parent = HWND_MESSAGE; else p.Caption = "";
 
             // Create the actual window
             CreateHandle(p);

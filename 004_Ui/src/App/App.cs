@@ -66,6 +66,14 @@ namespace App
             this.color = col;
         }
 
+        /// <summary>
+        /// The LED ids the program itself looks at: the absence key's LED has the key's id.
+        /// </summary>
+        public enum Led
+        {
+            ABSENCE = 206
+        }
+
         public enum ColorEnu
         {
             ColorOff,

@@ -1,6 +1,6 @@
 using System;
 using NLog;
-using App.Common;
+using Common;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 
@@ -56,7 +56,7 @@ namespace App
             // Hook and speaker events are subscribed only when the app is not in silent mode,
             // while mute is always subscribed. shutdown mirrors this test, so the silent mode
             // setting must not change between init and shutdown.
-            if (!App.MileTraContext.getSilentMode())
+            if (!MileTraContext.getSilentMode())
             { 
                 Media.getInstance().onHookEvent += new Media.HookHandler(onHook);
                 Media.getInstance().onSpeakerEvent += new Media.SpeakerHandler(handleSpeaker);
@@ -93,7 +93,7 @@ namespace App
         public void shutdown()
         {
             stopThread();
-            if (!App.MileTraContext.getSilentMode())
+            if (!MileTraContext.getSilentMode())
             { 
                 Media.getInstance().onHookEvent -= new Media.HookHandler(onHook);
                 Media.getInstance().onSpeakerEvent -= new Media.SpeakerHandler(handleSpeaker);

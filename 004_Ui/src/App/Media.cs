@@ -85,49 +85,49 @@ namespace App {
         /// </summary>
         private void onKeypad(MediaLib.MediaWrapper.Keypad key) {
             switch (key) {
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_0:
+                case MediaLib.MediaWrapper.Keypad.Keypad0:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.KEY_0);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_1:
+                case MediaLib.MediaWrapper.Keypad.Keypad1:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.KEY_1);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_2:
+                case MediaLib.MediaWrapper.Keypad.Keypad2:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.KEY_2);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_3:
+                case MediaLib.MediaWrapper.Keypad.Keypad3:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.KEY_3);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_4:
+                case MediaLib.MediaWrapper.Keypad.Keypad4:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.KEY_4);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_5:
+                case MediaLib.MediaWrapper.Keypad.Keypad5:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.KEY_5);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_6:
+                case MediaLib.MediaWrapper.Keypad.Keypad6:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.KEY_6);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_7:
+                case MediaLib.MediaWrapper.Keypad.Keypad7:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.KEY_7);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_8:
+                case MediaLib.MediaWrapper.Keypad.Keypad8:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.KEY_8);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_9:
+                case MediaLib.MediaWrapper.Keypad.Keypad9:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.KEY_9);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_HASH:
+                case MediaLib.MediaWrapper.Keypad.KeypadHash:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.HASH);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_STAR:
+                case MediaLib.MediaWrapper.Keypad.KeypadStar:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.STAR);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_UP:
+                case MediaLib.MediaWrapper.Keypad.KeypadUp:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.UP);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_RIGHT:
+                case MediaLib.MediaWrapper.Keypad.KeypadRight:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.RIGHT);
                     break;
-                case MediaLib.MediaWrapper.Keypad.KEYPAD_DOWN:
+                case MediaLib.MediaWrapper.Keypad.KeypadDown:
                     GarlaviaMMI.getInstance().executeKey(KeyCode.DOWN);
                     break;
                 default: break;
@@ -363,7 +363,7 @@ namespace App {
         /// All wrapper calls in this class hold a lock on this instance for their duration, so
         /// calls from the user interface and from wrapper event threads are serialised.
         /// </summary>
-        public void init([MarshalAs(UnmanagedType.U1)] bool silentMode) {
+        public unsafe void init([MarshalAs(UnmanagedType.U1)] bool silentMode) {
             App.MediaInfo mediaInfo;
             App.MediaInfo local_app_MediaInfo;
             {

@@ -155,6 +155,26 @@ namespace App
         {
             return (myDefaultIdx == index) || (index == Network.DEFAULT);
         }
+        /// <summary>
+        /// The local IPv4 address the system's routing picks to reach the destination (no packet
+        /// is sent); null when the destination is unknown or unreachable.
+        /// </summary>
+        public static String getBestIpAddress(String destination)
+        {
+            try
+            {
+                using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+                {
+                    socket.Connect(destination, 5060);
+                    return ((IPEndPoint)socket.LocalEndPoint).Address.ToString();
+                }
+            }
+            catch (Exception e) when (e is SocketException || e is ArgumentException)
+            {
+                ourLogger.Warn("No route to " + destination + ": " + e.Message);
+                return null;
+            }
+        }
         public void setDestination(String destination)
         {
             myDestination = destination;

@@ -12,6 +12,54 @@ namespace App
         }
 
         private static NLog.Logger ourLogger = NLog.LogManager.GetCurrentClassLogger();
+        /// <summary>
+        /// One AD2 message: byte 0 is 0 for a stimulus (Ad2Stim) or 1 for an extended one
+        /// (Ad2XStim), byte 1 the stimulus, then its parameters. Ring melody (melody, base; melody 0
+        /// stops the ringer), play and generate tone (tone type, single shot), type of service and
+        /// the shutdown request go to Media and Session; the others are logged.
+        /// </summary>
+        public static unsafe void parseMessage(sbyte* data, int len)
+        {
+            bool tooShort(int n)
+            {
+                if (len < n)
+                    ourLogger.Warn("AD2 message too short: " + len + " bytes");
+                return len < n;
+            }
+            byte* d = (byte*)data;
+            if (tooShort(2))
+                return;
+            switch (d[0] << 8 | d[1])
+            {
+                case (int)Ad2Stim.RingMel:
+                    if (tooShort(4))
+                        return;
+                    if (d[2] == 0)
+                        Media.getInstance().stopRing();
+                    else
+                        Media.getInstance().startRing(d[2], d[3]);
+                    break;
+                case 0x100 | (int)Ad2XStim.PlayTone:
+                    if (!tooShort(4))
+                        Media.getInstance().playTone(d[2], d[3] != 0, false);
+                    break;
+                case 0x100 | (int)Ad2XStim.GenerateTone:
+                    if (!tooShort(4))
+                        Media.getInstance().generateTone(d[2], d[3] != 0, false);
+                    break;
+                case 0x100 | (int)Ad2XStim.TypeOfService:
+                    if (!tooShort(3))
+                        Media.getInstance().setTos(d[2]);
+                    break;
+                case 0x100 | (int)Ad2XStim.ShutdownRequest:
+                    Session.getInstance().tellAboutShutdownRequest();
+                    break;
+                default:
+                    ourLogger.Debug("AD2 stimulus not handled: " + d[0] + "/0x" + d[1].ToString("x2"));
+                    break;
+            }
+        }
+
         private enum Ad2Stim
         {
             LevelRing = 0x31, // xRingLevel

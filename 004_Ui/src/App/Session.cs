@@ -10,6 +10,8 @@ class Session
     private static Session ourInstance = null;
     private LoginInfo myLoginInfo;
 
+    public enum TransportTypeEnum { UDP, TCP, TLS }
+
     public delegate void ShutdownRequestHandler();
     public event ShutdownRequestHandler onShutdownRequest;
 

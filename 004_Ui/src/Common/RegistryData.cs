@@ -65,6 +65,22 @@ namespace Common
             return result;
         }
 
+        /// <summary>
+        /// A DWORD or numeric text gives its value; anything else gives 0.
+        /// </summary>
+        public int toInt()
+        {
+            try
+            {
+                return Convert.ToInt32(myData);
+            }
+            catch (Exception e) when (e is InvalidCastException || e is FormatException)
+            {
+                ourLogger.Warn("Cast failed: " + e.ToString());
+                return 0;
+            }
+        }
+
         public object toObject()
         {
             return myData;

@@ -154,6 +154,24 @@ namespace Driver
 			sendSignal(container);
         }
 
+        /// <summary>
+        /// Hands the login to the user agent, which registers at the PBX and reports the result
+        /// through Session.tellAboutLogin.
+        /// </summary>
+        public void doLogin(string phoneNumber, string pinCode, System.Net.IPAddress pbxAddress, bool lowBandwidth, uint sipPort, uint rtpPort, bool useRport,
+            string ftpServer, string ftpUsername, string ftpPassword, int transportProtocol, string trustedCertificates, uint pbxSipPort, bool aLaw)
+        {
+            Gateway.uaLogin(phoneNumber, pinCode, pbxAddress, rtpPort, pbxSipPort);
+        }
+
+        /// <summary>
+        /// Hands a TM model for the PBX to the user agent.
+        /// </summary>
+        public unsafe void sendAtmModel(byte* data, int length, bool endCallFlag)
+        {
+            Gateway.uaSendAtm(data, length);
+        }
+
         #endregion
 
         /// <summary>

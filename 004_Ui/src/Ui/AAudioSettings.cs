@@ -264,6 +264,7 @@ namespace Ui
             // 
             // myInputVolumeTrackBar
             // 
+            this.myInputVolumeTrackBar.AutoSize = false;
             this.myInputVolumeTrackBar.Location = new System.Drawing.Point(3, 36);
             this.myInputVolumeTrackBar.Name = "myInputVolumeTrackBar";
             this.myInputVolumeTrackBar.Size = new System.Drawing.Size(261, 25);
@@ -318,6 +319,7 @@ namespace Ui
             // 
             // myOutputVolumeTrackBar
             // 
+            this.myOutputVolumeTrackBar.AutoSize = false;
             this.myOutputVolumeTrackBar.Location = new System.Drawing.Point(3, 36);
             this.myOutputVolumeTrackBar.Name = "myOutputVolumeTrackBar";
             this.myOutputVolumeTrackBar.Size = new System.Drawing.Size(261, 25);
@@ -535,8 +537,8 @@ namespace Ui
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Settings";
             this.Load += new System.EventHandler(this.onLoad);
-            this.Controls.SetChildIndex((System.Windows.Forms.Control)this.myButtonPanel, 0);
             this.Controls.SetChildIndex((System.Windows.Forms.Control)this.myVoiceOutGroupbox, 0);
+            this.Controls.SetChildIndex((System.Windows.Forms.Control)this.myButtonPanel, 0); // in front: Mono's fonts make the group box reach it
             inputLayoutPanel.ResumeLayout(false);
             inputLayoutPanel.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.myVoiceInPicturebox)).EndInit();

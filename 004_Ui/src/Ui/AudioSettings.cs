@@ -493,6 +493,7 @@ namespace Ui
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(337, 441);
+            this.AutoSize = true;
             this.Controls.Add(myVoiceOutGroupbox);
             this.Controls.Add(myButtonPanel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;

@@ -7,7 +7,7 @@ using Elderix.Suite.GuiLib;
 using Elderix.Suite.GuiLib.Styling;
 using Elderix.Suite.CrossDevice;
 using Common;
-using Language = Elderix.Suite.GuiLib.Language;
+using Language = Ui.Language;
 using App;
 using GuiLib;
 
@@ -104,9 +104,9 @@ namespace Ui
 				DkbmPage dkbmPage = (DkbmPage)obj;
 				dkbmPage.onChangeItemSizeLevel();
 			}
-			byte b = (sizeLevel == DkbmItem.SizeLevel.Large) ? 1 : 0;
+			byte b = (byte)((sizeLevel == DkbmItem.SizeLevel.Large) ? 1 : 0);
       this.menuItemSizeLarge.Checked = ((b == 1) ? true : false);
-			byte b2 = (sizeLevel == DkbmItem.SizeLevel.Small) ? 1 : 0;
+			byte b2 = (byte)((sizeLevel == DkbmItem.SizeLevel.Small) ? 1 : 0);
       this.menuItemSizeSmall.Checked = ((b2 == 1) ? true : false);
 
       int xyMargin = 15;
@@ -366,6 +366,17 @@ namespace Ui
 				}
 				return (DkbmPage)this.tabControl.Controls[2];
 			}
+		}
+
+		/// <summary>
+		/// Restores the window, the key size, the selected page and the page names saved before.
+		/// </summary>
+		private void onLoad(object sender, EventArgs e)
+		{
+			FormUtil.loadAndApplySettings(this);
+			this.setItemSizeLevel((DkbmItem.SizeLevel)Properties.getProperty(Properties.UI_KEY + DkbmForm.DKBM_SUBKEY, DkbmForm.SIZELEVEL_KEY, (int)DkbmItem.ourSizeLevel).toInt());
+			this.tabControl.SelectedIndex = Properties.getProperty(Properties.UI_KEY + DkbmForm.DKBM_SUBKEY, DkbmForm.PAGEINDEX_KEY, 0).toInt();
+			this.onLanguage();
 		}
 
 		/// <summary>

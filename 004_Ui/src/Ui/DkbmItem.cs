@@ -445,7 +445,7 @@ namespace Ui
             }
 
             // Off leaves the sequence null, so the light is drawn gray and stays still.
-            if( ledInfo.color == App.LedInfo.ColorEnu.Off )
+            if( ledInfo.color == App.LedInfo.ColorEnu.ColorOff )
                 this.Refresh();
 
             else

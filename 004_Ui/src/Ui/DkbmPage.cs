@@ -120,7 +120,7 @@ namespace Ui
 				(ledSequence as IDisposable)?.Dispose();
 				ledSequence = null;
 			}
-			if (info.color == LedColor.LED_COLOR_OFF)
+			if (info.color == LedInfo.ColorEnu.ColorOff)
 			{
 				RefreshIndicatorLed();
 				return;
@@ -184,6 +184,14 @@ namespace Ui
 				Properties.setProperty(Properties.UI_KEY + DkbmForm.DKBM_SUBKEY, KEYORDER_KEY + index, itemPositions);
 			}
 			Properties.setProperty(Properties.UI_KEY + DkbmForm.DKBM_SUBKEY, PAGENAME_KEY + index, base.Text);
+		}
+
+		/// <summary>
+		/// Puts the page's keys in the order (and colours) saved for it.
+		/// </summary>
+		private void RestoreItemPositions()
+		{
+			grid.restoreItemPositions(Properties.getProperty(Properties.UI_KEY + DkbmForm.DKBM_SUBKEY, KEYORDER_KEY + index, "").toString());
 		}
 
 		public void globalizeText()

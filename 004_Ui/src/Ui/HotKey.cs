@@ -119,7 +119,8 @@ namespace Ui
 			// -3 is HWND_MESSAGE, making this a message-only window that can receive WM_HOTKEY
 			// without being shown.
 			System.IntPtr messageParent = new System.IntPtr(- 3);
-			cp.Parent = messageParent;
+			// Mono's X11 driver knows no message-only parent: there a plain hidden window, which needs a caption.
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT) cp.Parent = messageParent; else cp.Caption = "";
 			this.CreateHandle(cp);
 			myKeys = new List<int>();
 		}

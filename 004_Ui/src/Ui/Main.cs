@@ -12,7 +12,6 @@ using System.Reflection;
 using System.Drawing;
 using System.Net.NetworkInformation;
 using App;
-using Ui.Properties;
 using NLog;
 
 namespace Ui
@@ -461,7 +460,7 @@ namespace Ui
 
 		private void handleHotkey(int keyId)
 		{
-			switch(keyId)
+			switch((HotKey.Actions)keyId)
 			{
 				case HotKey.Actions.COPY_PASTE:
 					if(!ourCopyPending)
@@ -819,7 +818,7 @@ namespace Ui
 			myKeypadButton.Image = keypad;
 			myKeypadButton.Size = new Size(16, 16);
 			myKeypadButton.Margin = new Padding(0);
-			myKeypadButton.Type = AStatusKey.ButtonType.NORMAL;
+			myKeypadButton.Type = AStatusKey.ButtonType.Large;
 			myKeypadButton.Click += onToggleKeypad;
 
 			// Status buttons are laid out from the right edge leftwards. With a status width of
@@ -831,7 +830,7 @@ namespace Ui
 			myVolumeButton.Image = arrow;
 			myVolumeButton.Size = new Size(11, 16);
 			myVolumeButton.Margin = new Padding(0);
-			myVolumeButton.Type = AStatusKey.ButtonType.TOGGLE;
+			myVolumeButton.Type = AStatusKey.ButtonType.Small;
 			myVolumeButton.Click += onVolumeOpening;
 			myVolumeButton.Location = new Point(parentWidth - myVolumeButton.Width, 0);
 
@@ -844,7 +843,7 @@ namespace Ui
 			myMuteButton.Image = icon.ToBitmap();
 			myMuteButton.Size = new Size(16, 16);
 			myMuteButton.Margin = new Padding(0);
-			myMuteButton.Type = AStatusKey.ButtonType.NORMAL;
+			myMuteButton.Type = AStatusKey.ButtonType.Large;
 			myMuteButton.Click += onMuteClick;
 			myMuteButton.Location = new Point(myVolumeButton.Location.X - 3 - (int)myMuteButton.Width, 0);
 			Bitmap record = (Bitmap)resources.GetObject("recording_start");
@@ -854,7 +853,7 @@ namespace Ui
 			myRecordButton.Visible = false;
 			myRecordButton.Size = new Size(16, 16);
 			myRecordButton.Margin = new Padding(0);
-			myRecordButton.Type = AStatusKey.ButtonType.NORMAL;
+			myRecordButton.Type = AStatusKey.ButtonType.Large;
 			myRecordButton.Click += onRecordClick;
 			myRecordButton.Location = new Point(myMuteButton.Location.X - 5 - (int)myMuteButton.Width, 0);
 		}
@@ -871,7 +870,7 @@ namespace Ui
 				// setPresence(true).
 				if(ledInfo.ledId == (int)LedInfo.Led.ABSENCE)
 				{
-					if(ledInfo.color == (int)LedInfo.LedColor.GREEN)
+					if(ledInfo.color == LedInfo.ColorEnu.Green)
 					{
 						myAbsenceKey.ActiveState = AFixedButton.ActivationState.INACTIVE;
 						Media.getInstance().setPresence(false);
@@ -1121,7 +1120,7 @@ namespace Ui
 			myGreenKey.Margin = new Padding(0, 0, 3, 3);
 			myGreenKey.Name = "myGreenKey";
 			myGreenKey.Size = new Size(44, 36);
-			myGreenKey.State = AFixedButton.ButtonState.NORMAL;
+			myGreenKey.State = AFixedButton.ButtonState.Normal;
 			myGreenKey.TabIndex = 0;
 			myGreenKey.TabStop = false;
 			myTooltip.SetToolTip(myGreenKey, "Go off hook");
@@ -1138,7 +1137,7 @@ namespace Ui
 			myRedKey.Margin = new Padding(3, 0, 3, 0);
 			myRedKey.Name = "myRedKey";
 			myRedKey.Size = new Size(44, 36);
-			myRedKey.State = AFixedButton.ButtonState.NORMAL;
+			myRedKey.State = AFixedButton.ButtonState.Normal;
 			myRedKey.TabIndex = 1;
 			myRedKey.TabStop = false;
 			myTooltip.SetToolTip(myRedKey, "Hang up or go back");
@@ -1155,7 +1154,7 @@ namespace Ui
 			myJournalKey.Margin = new Padding(3, 0, 3, 0);
 			myJournalKey.Name = "myJournalKey";
 			myJournalKey.Size = new Size(44, 36);
-			myJournalKey.State = AFixedButton.ButtonState.NORMAL;
+			myJournalKey.State = AFixedButton.ButtonState.Normal;
 			myJournalKey.TabIndex = 3;
 			myJournalKey.TabStop = false;
 			myTooltip.SetToolTip(myJournalKey, "View and select recently dialled numbers");
@@ -1172,7 +1171,7 @@ namespace Ui
 			myContactsKey.Margin = new Padding(3, 0, 3, 0);
 			myContactsKey.Name = "myContactsKey";
 			myContactsKey.Size = new Size(44, 36);
-			myContactsKey.State = AFixedButton.ButtonState.NORMAL;
+			myContactsKey.State = AFixedButton.ButtonState.Normal;
 			myContactsKey.TabIndex = 2;
 			myContactsKey.TabStop = false;
 			myTooltip.SetToolTip(myContactsKey, "View the telephone directory");
@@ -1188,7 +1187,7 @@ namespace Ui
 			myAbsenceKey.Margin = new Padding(3, 0, 0, 0);
 			myAbsenceKey.Name = "myAbsenceKey";
 			myAbsenceKey.Size = new Size(44, 36);
-			myAbsenceKey.State = AFixedButton.ButtonState.NORMAL;
+			myAbsenceKey.State = AFixedButton.ButtonState.Normal;
 			myAbsenceKey.TabIndex = 4;
 			myAbsenceKey.TabStop = false;
 			myTooltip.SetToolTip(myAbsenceKey, "Toggle presence function");
@@ -1380,10 +1379,10 @@ namespace Ui
 			myFoxkey1.Margin = new Padding(0);
 			myFoxkey1.Name = "myFoxkey1";
 			myFoxkey1.Size = new Size(72, 24);
-			myFoxkey1.State = AFlexKey.ButtonState.NORMAL;
+			myFoxkey1.State = AFlexKey.ButtonState.Normal;
 			myFoxkey1.TabIndex = 4;
 			myFoxkey1.TabStop = false;
-			myFoxkey1.Type = AFlexKey.KeyType.LEFT;
+			myFoxkey1.Type = AFlexKey.KeyType.Left;
 
 			myFoxkey2.Anchor = AnchorStyles.None;
 			myFoxkey2.Caption = "";
@@ -1394,10 +1393,10 @@ namespace Ui
 			myFoxkey2.Margin = new Padding(0);
 			myFoxkey2.Name = "myFoxkey2";
 			myFoxkey2.Size = new Size(72, 24);
-			myFoxkey2.State = AFlexKey.ButtonState.NORMAL;
+			myFoxkey2.State = AFlexKey.ButtonState.Normal;
 			myFoxkey2.TabIndex = 5;
 			myFoxkey2.TabStop = false;
-			myFoxkey2.Type = AFlexKey.KeyType.MIDDLE;
+			myFoxkey2.Type = AFlexKey.KeyType.Mid;
 
 			myFoxkey3.Anchor = AnchorStyles.None;
 			myFoxkey3.Caption = "";
@@ -1408,10 +1407,10 @@ namespace Ui
 			myFoxkey3.Margin = new Padding(0);
 			myFoxkey3.Name = "myFoxkey3";
 			myFoxkey3.Size = new Size(72, 24);
-			myFoxkey3.State = AFlexKey.ButtonState.NORMAL;
+			myFoxkey3.State = AFlexKey.ButtonState.Normal;
 			myFoxkey3.TabIndex = 6;
 			myFoxkey3.TabStop = false;
-			myFoxkey3.Type = AFlexKey.KeyType.MIDDLE;
+			myFoxkey3.Type = AFlexKey.KeyType.Mid;
 
 			myFoxkeyArrow.Anchor = AnchorStyles.None;
 			myFoxkeyArrow.Caption = "";
@@ -1422,10 +1421,10 @@ namespace Ui
 			myFoxkeyArrow.Margin = new Padding(0);
 			myFoxkeyArrow.Name = "myFoxkeyArrow";
 			myFoxkeyArrow.Size = new Size(28, 24);
-			myFoxkeyArrow.State = AFlexKey.ButtonState.NORMAL;
+			myFoxkeyArrow.State = AFlexKey.ButtonState.Normal;
 			myFoxkeyArrow.TabIndex = 7;
 			myFoxkeyArrow.TabStop = false;
-			myFoxkeyArrow.Type = AFlexKey.KeyType.ARROW;
+			myFoxkeyArrow.Type = AFlexKey.KeyType.Right;
 
 			// Context menu
 			myMenuStrip.Items.AddRange(new ToolStripItem[] {
@@ -1561,10 +1560,10 @@ namespace Ui
 			myCursorLeftKey.Margin = new Padding(0);
 			myCursorLeftKey.Name = "myCursorLeftKey";
 			myCursorLeftKey.Size = new Size(20, 60);
-			myCursorLeftKey.State = ACursorKey.ButtonState.NORMAL;
+			myCursorLeftKey.State = ACursorKey.ButtonState.Normal;
 			myCursorLeftKey.TabIndex = 1;
 			myCursorLeftKey.TabStop = false;
-			myCursorLeftKey.Type = ACursorKey.KeyType.LEFT;
+			myCursorLeftKey.Type = ACursorKey.KeyType.Left;
 
 			myCursorDownKey.Anchor = AnchorStyles.None;
 			myCursorDownKey.id = 0;
@@ -1572,10 +1571,10 @@ namespace Ui
 			myCursorDownKey.Margin = new Padding(0);
 			myCursorDownKey.Name = "myCursorDownKey";
 			myCursorDownKey.Size = new Size(20, 30);
-			myCursorDownKey.State = ACursorKey.ButtonState.NORMAL;
+			myCursorDownKey.State = ACursorKey.ButtonState.Normal;
 			myCursorDownKey.TabIndex = 3;
 			myCursorDownKey.TabStop = false;
-			myCursorDownKey.Type = ACursorKey.KeyType.DOWN;
+			myCursorDownKey.Type = ACursorKey.KeyType.Down;
 
 			myCursorRightKey.Anchor = AnchorStyles.None;
 			myCursorRightKey.id = 0;
@@ -1583,10 +1582,10 @@ namespace Ui
 			myCursorRightKey.Margin = new Padding(0);
 			myCursorRightKey.Name = "myCursorRightKey";
 			myCursorRightKey.Size = new Size(20, 60);
-			myCursorRightKey.State = ACursorKey.ButtonState.NORMAL;
+			myCursorRightKey.State = ACursorKey.ButtonState.Normal;
 			myCursorRightKey.TabIndex = 4;
 			myCursorRightKey.TabStop = false;
-			myCursorRightKey.Type = ACursorKey.KeyType.RIGHT;
+			myCursorRightKey.Type = ACursorKey.KeyType.Right;
 
 			myCursorUpKey.Anchor = AnchorStyles.None;
 			myCursorUpKey.id = 0;
@@ -1594,10 +1593,10 @@ namespace Ui
 			myCursorUpKey.Margin = new Padding(0);
 			myCursorUpKey.Name = "myCursorUpKey";
 			myCursorUpKey.Size = new Size(20, 30);
-			myCursorUpKey.State = ACursorKey.ButtonState.NORMAL;
+			myCursorUpKey.State = ACursorKey.ButtonState.Normal;
 			myCursorUpKey.TabIndex = 0;
 			myCursorUpKey.TabStop = false;
-			myCursorUpKey.Type = ACursorKey.KeyType.UP;
+			myCursorUpKey.Type = ACursorKey.KeyType.Up;
 
 			// Display
 			myLcdPanel.Location = new Point(10, 30);

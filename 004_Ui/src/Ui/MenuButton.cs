@@ -137,6 +137,18 @@ namespace Ui
     }
 
     /// <summary>
+    /// True when the screen point in the message's lParam lies on the button, the 15x15 square at
+    /// (5,2) of the window.
+    /// </summary>
+    private bool pointInButton(ref Message m)
+    {
+      Control window = Control.FromHandle(m.HWnd);
+      long lParam = m.LParam.ToInt64();
+      Point point = new Point((short)lParam, (short)(lParam >> 16));
+      return window != null && new Rectangle(window.Left + 5, window.Top + 2, 15, 15).Contains(point);
+    }
+
+    /// <summary>
     /// Draws into the whole-window DC at a fixed 15x15 square at (5,2) in window coordinates; the
     /// DC is released after drawing.
     /// </summary>

@@ -224,7 +224,7 @@ namespace Ui
 			this.myExitButton.Location = new System.Drawing.Point(165, 92);
 			this.myExitButton.Name = "myExitButton";
 			this.myExitButton.Size = new System.Drawing.Size(89, 23);
-			this.myExitButton.State = Elderix.Suite.GuiLib.AButtonState.Enabled;
+			this.myExitButton.State = Elderix.Suite.GuiLib.AButtonState.Normal;
 			this.myExitButton.StringAlignment = System.Drawing.StringAlignment.Center;
 			this.myExitButton.TabIndex = 6;
 			this.myExitButton.Text = "Exit";
@@ -236,7 +236,7 @@ namespace Ui
 			this.myReconnectButton.Location = new System.Drawing.Point(25, 92);
 			this.myReconnectButton.Name = "myReconnectButton";
 			this.myReconnectButton.Size = new System.Drawing.Size(134, 23);
-			this.myReconnectButton.State = Elderix.Suite.GuiLib.AButtonState.Enabled;
+			this.myReconnectButton.State = Elderix.Suite.GuiLib.AButtonState.Normal;
 			this.myReconnectButton.StringAlignment = System.Drawing.StringAlignment.Center;
 			this.myReconnectButton.TabIndex = 5;
 			this.myReconnectButton.Text = "Connect now";

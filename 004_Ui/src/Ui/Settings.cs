@@ -1959,7 +1959,7 @@ namespace Ui
         System.Windows.Forms.Keys.ShiftKey};
             this.myRedHotkey.Hotkey = System.Windows.Forms.Keys.None;
             this.myRedHotkey.Location = new System.Drawing.Point(130, 65);
-            this.myRedHotkey.ModifierUsage = Elderix.Suite.GuiLib.EditHotKeyBox.ModifierUsageType.RequireModifier;
+            this.myRedHotkey.ModifierUsage = Elderix.Suite.GuiLib.EditHotKeyBox.ModifierUsageType.Mandatory;
             this.myRedHotkey.Name = "myRedHotkey";
             this.myRedHotkey.Size = new System.Drawing.Size(159, 21);
             this.myRedHotkey.TabIndex = 3;
@@ -1987,7 +1987,7 @@ namespace Ui
         System.Windows.Forms.Keys.ShiftKey};
             this.myCopyPasteHotkey.Hotkey = System.Windows.Forms.Keys.None;
             this.myCopyPasteHotkey.Location = new System.Drawing.Point(130, 3);
-            this.myCopyPasteHotkey.ModifierUsage = Elderix.Suite.GuiLib.EditHotKeyBox.ModifierUsageType.RequireModifier;
+            this.myCopyPasteHotkey.ModifierUsage = Elderix.Suite.GuiLib.EditHotKeyBox.ModifierUsageType.Mandatory;
             this.myCopyPasteHotkey.Name = "myCopyPasteHotkey";
             this.myCopyPasteHotkey.Size = new System.Drawing.Size(159, 21);
             this.myCopyPasteHotkey.TabIndex = 1;
@@ -2015,7 +2015,7 @@ namespace Ui
         System.Windows.Forms.Keys.ShiftKey};
             this.myGreenHotkey.Hotkey = System.Windows.Forms.Keys.None;
             this.myGreenHotkey.Location = new System.Drawing.Point(130, 34);
-            this.myGreenHotkey.ModifierUsage = Elderix.Suite.GuiLib.EditHotKeyBox.ModifierUsageType.RequireModifier;
+            this.myGreenHotkey.ModifierUsage = Elderix.Suite.GuiLib.EditHotKeyBox.ModifierUsageType.Mandatory;
             this.myGreenHotkey.Name = "myGreenHotkey";
             this.myGreenHotkey.Size = new System.Drawing.Size(159, 21);
             this.myGreenHotkey.TabIndex = 2;

@@ -11,7 +11,6 @@ using NLog;
 using Elderix.Suite.GuiLib;
 using MediaLib;
 using Common;
-using WelralinPlugin;
 
 namespace Ui
 {
@@ -283,7 +282,7 @@ namespace Ui
 		{
 			// Mute is toggled as if the speaker key were pressed, so the icon only changes when
 			// setMute is called back.
-			App.GarlaviaMMI.getInstance().executeKey(KeyCode.KEY_SPEAKER);
+			App.GarlaviaMMI.getInstance().executeKey(App.KeyCode.KEY_SPEAKER);
 		}
 		
 		[HandleProcessCorruptedStateExceptions]

@@ -89,6 +89,20 @@ namespace Ui
 
         public bool Visible { get; set; } = false;
 
+        /// <summary>
+        /// A new window with its own id; the display has six lines in the LCD bitmap's height.
+        /// </summary>
+        public Window()
+        {
+            myId = ourId++;
+            myFontRegular = new Font(FontFamily.GenericSansSerif, 8f);
+            myFontBold = new Font(FontFamily.GenericSansSerif, 8f, FontStyle.Bold);
+            myFontFixed = new Font(FontFamily.GenericMonospace, 8f);
+            myLineHeight = Lcd.BITMAP_HEIGHT / 6;
+            if (ourDisplayCache == null)
+                ourDisplayCache = new ArrayList(new string[7]);
+        }
+
         private void onDispose()
         {
         }

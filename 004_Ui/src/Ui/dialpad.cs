@@ -163,7 +163,7 @@ namespace Ui
             this.myFixedKey1.Location = new Point(6, 6);
             this.myFixedKey1.Name = "myFixedKey1";
             this.myFixedKey1.Size = new Size(30, 30);
-            this.myFixedKey1.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.ORIGINAL;
+            this.myFixedKey1.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.NORMAL;
             this.myFixedKey1.TabIndex = 12;
             this.myFixedKey1.TabStop = false;
             this.myFixedKey2.Anchor = AnchorStyles.None;
@@ -173,7 +173,7 @@ namespace Ui
             this.myFixedKey2.Location = new Point(0x2a, 6);
             this.myFixedKey2.Name = "myFixedKey2";
             this.myFixedKey2.Size = new Size(30, 30);
-            this.myFixedKey2.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.ORIGINAL;
+            this.myFixedKey2.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.NORMAL;
             this.myFixedKey2.TabIndex = 13;
             this.myFixedKey2.TabStop = false;
             this.myFixedKey3.Anchor = AnchorStyles.None;
@@ -183,7 +183,7 @@ namespace Ui
             this.myFixedKey3.Location = new Point(0x4e, 6);
             this.myFixedKey3.Name = "myFixedKey3";
             this.myFixedKey3.Size = new Size(30, 30);
-            this.myFixedKey3.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.ORIGINAL;
+            this.myFixedKey3.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.NORMAL;
             this.myFixedKey3.TabIndex = 14;
             this.myFixedKey3.TabStop = false;
             this.myFixedKey4.Anchor = AnchorStyles.None;
@@ -193,7 +193,7 @@ namespace Ui
             this.myFixedKey4.Location = new Point(6, 0x2a);
             this.myFixedKey4.Name = "myFixedKey4";
             this.myFixedKey4.Size = new Size(30, 30);
-            this.myFixedKey4.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.ORIGINAL;
+            this.myFixedKey4.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.NORMAL;
             this.myFixedKey4.TabIndex = 15;
             this.myFixedKey4.TabStop = false;
             this.myFixedKey5.Anchor = AnchorStyles.None;
@@ -203,7 +203,7 @@ namespace Ui
             this.myFixedKey5.Location = new Point(0x2a, 0x2a);
             this.myFixedKey5.Name = "myFixedKey5";
             this.myFixedKey5.Size = new Size(30, 30);
-            this.myFixedKey5.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.ORIGINAL;
+            this.myFixedKey5.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.NORMAL;
             this.myFixedKey5.TabIndex = 0x10;
             this.myFixedKey5.TabStop = false;
             this.myFixedKey6.Anchor = AnchorStyles.None;
@@ -213,7 +213,7 @@ namespace Ui
             this.myFixedKey6.Location = new Point(0x4e, 0x2a);
             this.myFixedKey6.Name = "myFixedKey6";
             this.myFixedKey6.Size = new Size(30, 30);
-            this.myFixedKey6.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.ORIGINAL;
+            this.myFixedKey6.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.NORMAL;
             this.myFixedKey6.TabIndex = 0x11;
             this.myFixedKey6.TabStop = false;
             this.myFixedKey7.Anchor = AnchorStyles.None;
@@ -224,7 +224,7 @@ namespace Ui
             this.myFixedKey7.Location = new Point(6, 0x4e);
             this.myFixedKey7.Name = "myFixedKey7";
             this.myFixedKey7.Size = new Size(30, 30);
-            this.myFixedKey7.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.ORIGINAL;
+            this.myFixedKey7.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.NORMAL;
             this.myFixedKey7.TabIndex = 0x12;
             this.myFixedKey7.TabStop = false;
             this.myFixedKey8.Anchor = AnchorStyles.None;
@@ -234,7 +234,7 @@ namespace Ui
             this.myFixedKey8.Location = new Point(0x2a, 0x4e);
             this.myFixedKey8.Name = "myFixedKey8";
             this.myFixedKey8.Size = new Size(30, 30);
-            this.myFixedKey8.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.ORIGINAL;
+            this.myFixedKey8.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.NORMAL;
             this.myFixedKey8.TabIndex = 0x13;
             this.myFixedKey8.TabStop = false;
             this.myFixedKey9.Anchor = AnchorStyles.None;
@@ -244,7 +244,7 @@ namespace Ui
             this.myFixedKey9.Location = new Point(0x4e, 0x4e);
             this.myFixedKey9.Name = "myFixedKey9";
             this.myFixedKey9.Size = new Size(30, 30);
-            this.myFixedKey9.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.ORIGINAL;
+            this.myFixedKey9.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.NORMAL;
             this.myFixedKey9.TabIndex = 20;
             this.myFixedKey9.TabStop = false;
             this.myFixedKeyStar.Anchor = AnchorStyles.None;
@@ -255,7 +255,7 @@ namespace Ui
             this.myFixedKeyStar.Location = new Point(6, 0x72);
             this.myFixedKeyStar.Name = "myFixedKeyStar";
             this.myFixedKeyStar.Size = new Size(30, 30);
-            this.myFixedKeyStar.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.ORIGINAL;
+            this.myFixedKeyStar.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.NORMAL;
             this.myFixedKeyStar.TabIndex = 0x15;
             this.myFixedKeyStar.TabStop = false;
             this.myFixedKey0.Anchor = AnchorStyles.None;
@@ -265,7 +265,7 @@ namespace Ui
             this.myFixedKey0.Location = new Point(0x2a, 0x72);
             this.myFixedKey0.Name = "myFixedKey0";
             this.myFixedKey0.Size = new Size(30, 30);
-            this.myFixedKey0.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.ORIGINAL;
+            this.myFixedKey0.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.NORMAL;
             this.myFixedKey0.TabIndex = 0x16;
             this.myFixedKey0.TabStop = false;
             this.myFixedKeyHash.Anchor = AnchorStyles.None;
@@ -275,7 +275,7 @@ namespace Ui
             this.myFixedKeyHash.Location = new Point(0x4e, 0x72);
             this.myFixedKeyHash.Name = "myFixedKeyHash";
             this.myFixedKeyHash.Size = new Size(30, 30);
-            this.myFixedKeyHash.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.ORIGINAL;
+            this.myFixedKeyHash.State = Elderix.Suite.GuiLib.ANumberKey.ButtonState.NORMAL;
             this.myFixedKeyHash.TabIndex = 0x17;
             this.myFixedKeyHash.TabStop = false;
             this.myMainPanel.Controls.Add(this.myFlowLayoutPanel);

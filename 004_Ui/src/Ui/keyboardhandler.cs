@@ -21,5 +21,36 @@ namespace Ui
                 App.GarlaviaMMI.getInstance().handleKeyboardChar((sbyte)num2);
             }
         }
+
+        public static void keyEvent(object sender, KeyEventArgs e)
+        {
+            e.Handled = handleSpecialKeys(e.KeyCode);
+        }
+
+        /// <summary>
+        /// Cursor keys, Enter (KBD_ENTER_KEY 209), Backspace (clear) and, when enabled in the
+        /// settings, Escape (red key) go to the phone as keys; true when the key was one of them.
+        /// </summary>
+        public static bool handleSpecialKeys(Keys key)
+        {
+            int keyId;
+            switch (key)
+            {
+                case Keys.Up: keyId = KeyCodes.CURSOR_KEY_UP; break;
+                case Keys.Down: keyId = KeyCodes.CURSOR_KEY_DOWN; break;
+                case Keys.Left: keyId = KeyCodes.CURSOR_KEY_LEFT; break;
+                case Keys.Right: keyId = KeyCodes.CURSOR_KEY_RIGHT; break;
+                case Keys.Enter: keyId = 209; break;
+                case Keys.Back: keyId = KeyCodes.NUMBER_KEY_CLEAR; break;
+                case Keys.Escape:
+                    if (!Common.Properties.getProperty(Common.Properties.UI_KEY, SettingsKeys.EscapeEnabled, SettingsKeys.EscapeEnabled_Default).toBool())
+                        return false;
+                    keyId = KeyCodes.FIXED_KEY_RED;
+                    break;
+                default: return false;
+            }
+            App.GarlaviaMMI.getInstance().executeKey(keyId);
+            return true;
+        }
     }
 }

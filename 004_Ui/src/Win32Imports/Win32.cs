@@ -1,4 +1,3 @@
-using Win32;
 using System.Runtime.InteropServices;
 
 namespace Win32Imports
