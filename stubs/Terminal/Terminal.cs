@@ -19,6 +19,7 @@ public unsafe struct AmaMessage { public int type; public void* data; }
 public struct osSignalT { public int length; }
 public struct TerminalC { public int created, started, window, srtp; }
 public struct ListenerC { public int registered; }
+/// <summary>The user agent; chksum is not zero while it has its socket (SocketThread polls it then).</summary>
 public struct IaSatUserAgentC { public int chksum; }
 
 unsafe partial class Module1
@@ -120,7 +121,7 @@ unsafe partial class Module1
                 case "R": if (hlz()->registered != 0) mmi.fireRing(n(1) != 0); break;
                 case "M": mmi.fireMessage(n(1) != 0); break;
                 case "U": mmi.fireMute(n(1) != 0); App.Media.getInstance().setMute(n(1) != 0); break; // the mic switch, as the audio adapter sets it
-                case "A": if (huc()->registered != 0) mmi.fireAudioState(n(1) != 0); break;
+                case "A": App.Media.getInstance().setLink(n(1) != 0); if (huc()->registered != 0) mmi.fireAudioState(n(1) != 0); break; // the media switch links the headset
                 case "K": w.drawCursor(new Rectangle(n(1), n(2), 1, 1), n(3) != 0); break;
                 case "D": if (hpw()->registered != 0) fixed (byte* s = Encoding.ASCII.GetBytes((a.Length > 3 ? a[3] : "") + "\0")) mmi.fireDkbm(n(1), n(2), (sbyte*)s); break;
                 case "F":
@@ -155,7 +156,7 @@ namespace Driver
     static unsafe class Gateway
     {
         static Socket socket;
-        static string number, pin;
+        static string number;
         static uint rtpPort;
         static bool waiting, registered;
         static DateTime sent, heard;
@@ -169,10 +170,7 @@ namespace Driver
             {
                 try
                 {
-                    if (socket == null)
-                    {
-                        socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
-                    }
+                    if (socket == null) socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                     socket.Connect(pbxAddress, (int)pbxSipPort);
                 }
                 catch (SocketException)
@@ -180,9 +178,9 @@ namespace Driver
                     App.Session.getInstance().tellAboutLogin(new App.LoginResult(App.LoginResult.LoginResultEnu.Failed));
                     return;
                 }
-                number = phoneNumber; pin = pinCode; rtpPort = mediaPort;
+                number = phoneNumber; rtpPort = mediaPort;
                 registered = false; waiting = true; sent = DateTime.Now;
-                send("REGISTER " + number + " " + pin + " " + rtpPort);
+                send("REGISTER " + number + " " + pinCode + " " + rtpPort);
                 Module1.mip()->chksum = 1;
             }
             SocketThread.getInstance().wakeUp();
