@@ -1190,6 +1190,8 @@ namespace Elderix.Suite.GuiLib
                         if ((!m_isStuckToOther) || (m_isMasterForm))
                         {
                             ShowInTaskbar = true;
+                            // The change remakes the window; Mono's X11 driver leaves the new one hidden.
+                            Visible = false; Visible = true;
                         }
                     }
                 }

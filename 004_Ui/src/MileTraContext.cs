@@ -170,5 +170,6 @@ class MileTraContext : ApplicationContext
     public void onParentExit(object o, System.EventArgs e)
     {
         this.stopApplication();
+        Application.Exit(); // ExitThread on this thread does not end Mono's message loop on the main thread
     }
 }

@@ -91,8 +91,18 @@ namespace MediaLib
 
         public static HEMSTREAM__* EMStreamOpen() { IntPtr h = newHandle(); Streams[h] = new Stream(); return (HEMSTREAM__*)h; }
         public static int EMStreamClose(HEMSTREAM__* h) => Streams.Remove((IntPtr)h) ? 0 : -1;
-        public static int EMStreamStreamStart(HEMSTREAM__* h) { S(h).Started = true; return 0; }
-        public static int EMStreamStreamStop(HEMSTREAM__* h) { S(h).Started = false; S(h).Generators.Clear(); return 0; }
+        public static int EMStreamStreamStart(HEMSTREAM__* h) { S(h).Started = true; duck(); return 0; }
+        public static int EMStreamStreamStop(HEMSTREAM__* h) { S(h).Started = false; S(h).Generators.Clear(); duck(); return 0; }
+
+        // Windows' ducking notifications to the program's session: other sessions duck while a stream of it plays.
+        private static bool ourDucked;
+        private static void duck()
+        {
+            bool on = Streams.Values.Any(s => s.Started);
+            if (on == ourDucked) return;
+            ourDucked = on;
+            if (on) MediaWrapper.getInstance().onDuckNotify(); else MediaWrapper.getInstance().onUnduckNotify();
+        }
         public static bool EMStreamStreamOutputIsStarted(HEMSTREAM__* h) => S(h).Started;
         public static int EMStreamModulesSet(HEMSTREAM__* h, uint modules, [MarshalAs(UnmanagedType.U1)] bool on) { S(h).Modules = on ? modules : 0; return 0; }
 

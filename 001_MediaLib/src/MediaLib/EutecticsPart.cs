@@ -6,13 +6,6 @@ namespace MediaLib
 {
     partial class Eutectics
     {
-        [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
-        private static extern IntPtr LoadLibrary(string name);
-        [DllImport("kernel32.dll", CharSet = CharSet.Ansi)]
-        private static extern IntPtr GetProcAddress(IntPtr module, string name);
-        [DllImport("kernel32.dll")]
-        private static extern bool FreeLibrary(IntPtr module);
-
         // Entry points of the handset's DLL
         private delegate int Call();
         private delegate int PathCall(StringBuilder path, int size);
@@ -23,28 +16,28 @@ namespace MediaLib
         private WindowCall registerHookMessage;
         private UnregisterCall unRegisterHookMessage;
 
-        private T entry<T>(string name)
-        {
-            IntPtr p = GetProcAddress(myEutecticsDll, name);
-            if (p == IntPtr.Zero) throw new EntryPointNotFoundException(name);
-            return Marshal.GetDelegateForFunctionPointer<T>(p);
-        }
+        [DllImport("Eutectics.dll")] private static extern int StartThread();
+        [DllImport("Eutectics.dll")] private static extern int StopThread();
+        [DllImport("Eutectics.dll")] private static extern int StopAndExitThread();
+        [DllImport("Eutectics.dll")] private static extern int DeviceConnected();
+        [DllImport("Eutectics.dll")] private static extern int GetDevicePath(StringBuilder path, int size);
+        [DllImport("Eutectics.dll")] private static extern int GetHookState();
+        [DllImport("Eutectics.dll")] private static extern int RegisterHookMessage(IntPtr window, int message);
+        [DllImport("Eutectics.dll")] private static extern int UnRegisterHookMessage(IntPtr window);
 
         /// <summary>
-        /// Loads the DLL, has its hook changes posted to the message window and starts its thread.
+        /// Binds the DLL's entry points, has its hook changes posted to the message window and starts its thread.
         /// </summary>
         public override void init()
         {
-            myEutecticsDll = LoadLibrary("Eutectics.dll");
-            if (myEutecticsDll == IntPtr.Zero) throw new DllNotFoundException("Eutectics.dll");
-            startThread = entry<Call>("StartThread");
-            stopThread = entry<Call>("StopThread");
-            stopAndExitThread = entry<Call>("StopAndExitThread");
-            deviceConnected = entry<Call>("DeviceConnected");
-            getDevicePath = entry<PathCall>("GetDevicePath");
-            getHookState = entry<Call>("GetHookState");
-            registerHookMessage = entry<WindowCall>("RegisterHookMessage");
-            unRegisterHookMessage = entry<UnregisterCall>("UnRegisterHookMessage");
+            startThread = StartThread;
+            stopThread = StopThread;
+            stopAndExitThread = StopAndExitThread;
+            deviceConnected = DeviceConnected;
+            getDevicePath = GetDevicePath;
+            getHookState = GetHookState;
+            registerHookMessage = RegisterHookMessage;
+            unRegisterHookMessage = UnRegisterHookMessage;
             MessageWindow.getInstance().onHookCallback += onHook;
             registerHookMessage(MessageWindow.getInstance().Handle, MessageWindow.HOOK_STATE);
             startThread();
@@ -57,8 +50,6 @@ namespace MediaLib
             MessageWindow.getInstance().onHookCallback -= onHook;
             unRegisterHookMessage(MessageWindow.getInstance().Handle);
             stopAndExitThread();
-            FreeLibrary(myEutecticsDll);
-            myEutecticsDll = IntPtr.Zero;
             startThread = stopThread = stopAndExitThread = deviceConnected = getHookState = null;
             getDevicePath = null;
             registerHookMessage = null;

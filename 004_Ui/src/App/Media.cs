@@ -383,6 +383,8 @@ namespace App {
                     MediaLib.MediaWrapper.getInstance().init(mediaInfo.inputDevice, mediaInfo.outputDevice, mediaInfo.ringDevice, mediaInfo.useDirectSound, mediaInfo.toneCorrectionP, silentMode);
                     this.setRingerData();
                     this.setModules();
+                    // The busy light as the settings left it (Settings applies later changes).
+                    if (!silentMode) MediaLib.MediaWrapper.getInstance().setVisualSignalling(Common.Properties.getProperty(Common.Properties.UI_KEY, Ui.SettingsKeys.UseVisualSignalling, Ui.SettingsKeys.UseVisualSignalling_Default).toBool());
                     MediaLib.MediaWrapper.getInstance().onHookEvent += new MediaLib.MediaWrapper.HookHandler(this.fireHook);
                     MediaLib.MediaWrapper.getInstance().onSpeakerEvent += new MediaLib.MediaWrapper.SpeakerHandler(this.fireSpeaker);
                     MediaLib.MediaWrapper.getInstance().onMuteEvent += new MediaLib.MediaWrapper.MuteHandler(this.fireMute);

@@ -618,8 +618,8 @@ namespace Ui
 					finally
 					{
 						// Runs in finally, so the row leaves the list even when the file could not
-						// be deleted.
-						myDataGridView.Rows.Remove(dataGridViewRow);
+						// be deleted. The data row itself is deleted: Mono's grid drops only its view row.
+						row.Delete();
 						writeXmlFile();
 						testEmpty();
 					}

@@ -168,9 +168,9 @@ namespace Ui
 			// The action number doubles as the Win32 hotkey id, so it must be unique per
 			// registration; WndProc reports it back as the action.
 			myKeys.Add((int) (action));
-			// Subtracting the modifier flag from the Keys value leaves the virtual key code passed
-			// to Windows.
-			Module1.RegisterHotKey(this.Handle, (int) (action), modifiers, ((int) (shortcut)) - ((int) (modKey)));
+			// Masking off the modifier flags (one or more) leaves the virtual key code passed to
+			// Windows.
+			Module1.RegisterHotKey(this.Handle, (int) (action), modifiers, (int) (shortcut & System.Windows.Forms.Keys.KeyCode));
 		}
 		
 		/// Unregisters all previously registered hotkeys

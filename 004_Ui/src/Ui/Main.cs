@@ -1936,7 +1936,7 @@ namespace Ui
 				myPopdownTimer = null;
 			}
 
-			Hide();
+			BeginInvoke(new MethodInvoker(Hide)); // on the UI thread: Mono's X11 driver deadlocks on a hide from another thread
 		}
 
 		// Handle cursor event from garlavia

@@ -542,10 +542,10 @@ namespace Ui
 				// The OS version comes from WMI as a dotted string. For example, "10.0.19045"
 				// gives a major version of 10.
 				var searcher = new ManagementObjectSearcher("SELECT Caption, Version FROM Win32_OperatingSystem");
-				var enumerator = searcher.Get().GetEnumerator();
 				int major = 0;
 				try
 				{
+					var enumerator = searcher.Get().GetEnumerator();
 					while (enumerator.MoveNext())
 					{
 						var x = enumerator.Current;

@@ -1,6 +1,6 @@
 // Stands in for the Embrava Blynclight SDK (namespace Blynclight): lights of vendor 2C0D (a model that can
 // flash, type 3) or 0E53 (an older one, type 1), attached when the attached-devices setting names them;
-// colour and flashing of each are kept as the device's state.
+// colour and flashing of each are kept as the device's state and printed.
 using System.Collections.Generic;
 using System.Linq;
 using DeviceStubs;
@@ -29,12 +29,21 @@ namespace Blynclight
 
         public byte GetDeviceType(int device) => Devices[device].Type;
         public void CloseDevices(int count) => Devices.Clear();
-        public void ResetLight(int device) => Devices[device].Color = Color.Off;
-        public void TurnOnRedLight(int device) => Devices[device].Color = Color.Red;
-        public void TurnOnYellowLight(int device) => Devices[device].Color = Color.Yellow;
+        public void ResetLight(int device) => Set(device, d => d.Color = Color.Off);
+        public void TurnOnRedLight(int device) => Set(device, d => d.Color = Color.Red);
+        public void TurnOnYellowLight(int device) => Set(device, d => d.Color = Color.Yellow);
         public void SelectLightFlashSpeed(int device, int speed) => Devices[device].FlashSpeed = speed;
-        public void StartLightFlash(int device) => Devices[device].Flashing = true;
-        public void StopLightFlash(int device) => Devices[device].Flashing = false;
-        public void Display(Color color) => Devices.ForEach(d => d.Color = color);
+        public void StartLightFlash(int device) => Set(device, d => d.Flashing = true);
+        public void StopLightFlash(int device) => Set(device, d => d.Flashing = false);
+        public void Display(Color color)
+        {
+            for (int i = 0; i < Devices.Count; i++) Set(i, d => d.Color = color);
+        }
+
+        void Set(int device, System.Action<Light> change)
+        {
+            change(Devices[device]);
+            System.Console.WriteLine("blynclight " + Devices[device].Color + (Devices[device].Flashing ? " flashing" : ""));
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for the Kuando Busylight SDK (namespace Busylight): the light of vendor 27BB, attached when the
-// attached-devices setting names it; the colour and whether it pulses are kept as the device's state.
+// attached-devices setting names it; the colour and whether it pulses are kept as the device's state and printed.
 using System.Linq;
 using DeviceStubs;
 
@@ -24,12 +24,14 @@ namespace Busylight
         {
             Color = color;
             Pulsing = false;
+            System.Console.WriteLine("busylight " + color);
         }
 
         public void Pulse(PulseSequence sequence)
         {
             Color = sequence.Color;
             Pulsing = true;
+            System.Console.WriteLine("busylight " + Color + " pulsing");
         }
 
         public void Terminate()

@@ -1,6 +1,7 @@
 // Stands in for CSCore's core audio API (CSCore.CoreAudioAPI, CSCore.Win32): audio endpoints and their
 // programs' sessions (volume, mute, ducking preference) kept as plain state. Which endpoints and sessions
-// exist is the list MMDeviceEnumerator.Endpoints, which a run or a test fills.
+// exist is the list MMDeviceEnumerator.Endpoints, which a test fills; a run starts with the audio devices of
+// MILETRA_AUDIO_DEVICES (as the EMStream stand-in names them), each with one session of another program.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -29,7 +30,8 @@ namespace CSCore.CoreAudioAPI
 
     public class MMDeviceEnumerator : IDisposable
     {
-        public static List<MMDevice> Endpoints { get; set; } = new List<MMDevice>();
+        public static List<MMDevice> Endpoints { get; set; } = (Environment.GetEnvironmentVariable("MILETRA_AUDIO_DEVICES") ?? "Speakers,Microphone").Split(',')
+            .Select(n => new MMDevice { FriendlyName = n, DataFlow = n.Contains("Microphone") ? DataFlow.Capture : DataFlow.Render, Sessions = { new AudioSessionControl { Process = Process.GetProcessById(1) } } }).ToList();
 
         public IEnumerable<MMDevice> EnumAudioEndpoints(DataFlow dataFlow, DeviceState state) =>
             Endpoints.Where(d => (dataFlow == DataFlow.All || d.DataFlow == dataFlow) && (d.DeviceState & state) != 0).ToList();
@@ -78,8 +80,8 @@ namespace CSCore.CoreAudioAPI
         private readonly AudioSessionControl session;
 
         public SimpleAudioVolume(AudioSessionControl session) => this.session = session;
-        public float MasterVolume { get => session.MasterVolume; set => session.MasterVolume = value; }
-        public bool IsMuted { get => session.IsMuted; set => session.IsMuted = value; }
+        public float MasterVolume { get => session.MasterVolume; set => Console.WriteLine(session.Process.ProcessName + " volume " + (session.MasterVolume = value)); }
+        public bool IsMuted { get => session.IsMuted; set => Console.WriteLine(session.Process.ProcessName + " muted " + (session.IsMuted = value)); }
 
         public void Dispose()
         {

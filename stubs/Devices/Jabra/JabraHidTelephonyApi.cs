@@ -1,5 +1,5 @@
 // Stands in for the Jabra HID telephony API (namespace JabraHidTelephonyApi): one device service whose devices
-// are the attached-devices setting's headsets of vendor 0B0E; each keeps its lock, hook, ringer and mute state.
+// are the attached-devices setting's headsets of vendor 0B0E; each keeps (and prints) its lock, hook, ringer and mute state.
 // Raise... methods play the headset's buttons, state changes and plugging in or out.
 using System;
 using System.Collections.Generic;
@@ -58,9 +58,9 @@ namespace JabraHidTelephonyApi
 
         public void Lock() => IsLocked = true;
         public void Unlock() => IsLocked = false;
-        public void SetHookState(bool offHook) => OffHook = offHook;
-        public void SetRinger(bool on) => Ringing = on;
-        public void SetMicrophoneMuted(bool muted) => MicrophoneMuted = muted;
+        public void SetHookState(bool offHook) => Console.WriteLine("jabra off hook " + (OffHook = offHook));
+        public void SetRinger(bool on) => Console.WriteLine("jabra ringing " + (Ringing = on));
+        public void SetMicrophoneMuted(bool muted) => Console.WriteLine("jabra muted " + (MicrophoneMuted = muted));
         public override string ToString() => Name;
 
         public void RaiseButton(ButtonId button, bool? value) => ButtonInput?.Invoke(this, new ButtonInputEventArgs { Button = button, Value = value });
