@@ -130,6 +130,7 @@ namespace Ui
                 {
                     point.Y = 0;
                 }
+                theForm.StartPosition = FormStartPosition.Manual; // else Mono centres the form again after Load
                 theForm.Location = point;
             }
         }
