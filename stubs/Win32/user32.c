@@ -1,6 +1,7 @@
 /* Stands in for user32.dll (Windows) under Mono on Linux: the entry points the program and its
    control library call. A window handle from Mono's WinForms is the X id of the control's client
    window, whose parent is the control's whole window; the X work goes through a display of its own. */
+#include <pthread.h>
 #include <stdint.h>
 #include <X11/Xlib.h>
 #include <X11/keysym.h>
@@ -36,9 +37,59 @@ int GetSystemMetrics(int index)
 	return index == 17 ? DisplayHeight(d, DefaultScreen(d)) : 0; /* SM_CYFULLSCREEN */
 }
 
-/* Hot keys: a key combination belongs to one registration at a time. */
+/* Hot keys: a key combination belongs to one registration at a time. It is grabbed on the X root window
+   by a display of its own, whose thread posts WM_HOTKEY to the registered window as Mono's WinForms
+   posts a message to itself (a _SWF_PostMessageAtom client message). */
 static struct { void *hwnd; int id, mods, vk; } keys[64];
 static int nkeys;
+static Display *hk;
+
+static unsigned xmods(int mods)
+{
+	return (mods & 1 ? Mod1Mask : 0) | (mods & 2 ? ControlMask : 0) | (mods & 4 ? ShiftMask : 0) | (mods & 8 ? Mod4Mask : 0);
+}
+
+static int xcode(int vk)
+{
+	KeySym sym = vk >= 'A' && vk <= 'Z' ? XK_a + vk - 'A' : vk >= '0' && vk <= '9' ? XK_0 + vk - '0'
+		: vk >= 0x70 && vk <= 0x87 ? XK_F1 + vk - 0x70 : vk >= 0x60 && vk <= 0x69 ? XK_KP_0 + vk - 0x60 : vk == 0x20 ? XK_space : NoSymbol;
+	return sym == NoSymbol ? 0 : XKeysymToKeycode(hk, sym);
+}
+
+/* The grab also holds with Caps Lock and Num Lock on. */
+static void grab(int i, int on)
+{
+	int code = xcode(keys[i].vk);
+	for (unsigned lock = 0; code && lock < 4; lock++) {
+		unsigned m = xmods(keys[i].mods) | (lock & 1 ? LockMask : 0) | (lock & 2 ? Mod2Mask : 0);
+		if (on)
+			XGrabKey(hk, code, m, DefaultRootWindow(hk), False, GrabModeAsync, GrabModeAsync);
+		else
+			XUngrabKey(hk, code, m, DefaultRootWindow(hk));
+	}
+	XFlush(hk);
+}
+
+static void *hotkeys(void *unused)
+{
+	XEvent e;
+	for (;;) {
+		XNextEvent(hk, &e);
+		if (e.type != KeyPress)
+			continue;
+		for (int i = 0; i < nkeys; i++)
+			if (xcode(keys[i].vk) == (int)e.xkey.keycode && xmods(keys[i].mods) == (e.xkey.state & (Mod1Mask | ControlMask | ShiftMask | Mod4Mask))) {
+				XClientMessageEvent m = { ClientMessage };
+				m.window = (Window)keys[i].hwnd, m.format = 32;
+				m.message_type = XInternAtom(hk, "_SWF_PostMessageAtom", False);
+				m.data.l[0] = (long)keys[i].hwnd, m.data.l[1] = 0x312, m.data.l[2] = keys[i].id;
+				m.data.l[3] = (long)keys[i].vk << 16 | keys[i].mods;
+				XSendEvent(hk, m.window, False, 0, (XEvent *)&m);
+				XFlush(hk);
+			}
+	}
+	return 0;
+}
 
 int RegisterHotKey(void *hwnd, int id, int mods, int vk)
 {
@@ -47,7 +98,14 @@ int RegisterHotKey(void *hwnd, int id, int mods, int vk)
 			return 0;
 	if (nkeys == 64)
 		return 0;
-	keys[nkeys].hwnd = hwnd, keys[nkeys].id = id, keys[nkeys].mods = mods, keys[nkeys++].vk = vk;
+	if (!hk && (hk = XOpenDisplay(NULL))) {
+		pthread_t thread;
+		pthread_create(&thread, 0, hotkeys, 0);
+	}
+	keys[nkeys].hwnd = hwnd, keys[nkeys].id = id, keys[nkeys].mods = mods, keys[nkeys].vk = vk;
+	if (hk)
+		grab(nkeys, 1);
+	nkeys++;
 	return 1;
 }
 
@@ -55,6 +113,8 @@ int UnregisterHotKey(void *hwnd, int id)
 {
 	for (int i = 0; i < nkeys; i++)
 		if (keys[i].hwnd == hwnd && keys[i].id == id) {
+			if (hk)
+				grab(i, 0);
 			keys[i] = keys[--nkeys];
 			return 1;
 		}
