@@ -102,7 +102,7 @@ class Pbx
                     send(p, "REGISTERED");
                     idle(p);
                     for (int k = 1001; k <= 1005; k++) p.labels[k] = "Line " + (k - 1000);
-                    dkbm(p, "W 2000 "); // once the main window is up
+                    dkbm(p, 2000); // once the main window is up
                     continue;
                 }
                 Phone q = null;
@@ -116,11 +116,12 @@ class Pbx
         }
     }
 
-    static void dkbm(Phone p, string prefix)
+    static void dkbm(Phone p, int wait) // wait > 0: each line later, 10 ms apart so they come in order
     {
         List<string> lines = new List<string>();
-        foreach (var l in p.labels) lines.Add(prefix + "D " + l.Key + " 0 " + l.Value);
-        foreach (int k in p.lit) lines.Add(prefix + "L " + k + " 1 2");
+        Func<string> prefix = () => wait > 0 ? "W " + (wait + 10 * lines.Count) + " " : "";
+        foreach (var l in p.labels) lines.Add(prefix() + "D " + l.Key + " 0 " + l.Value);
+        foreach (int k in p.lit) lines.Add(prefix() + "L " + k + " 1 2");
         tm(p, lines.ToArray());
     }
 
@@ -132,7 +133,7 @@ class Pbx
     /// <summary>A key or character from the phone: digits dial, green/speaker/enter call or answer, red ends.</summary>
     static void key(Phone p, string[] a)
     {
-        if (a[1] == "PAGE") { p.page = int.Parse(a[2]); dkbm(p, ""); return; }
+        if (a[1] == "PAGE") { p.page = int.Parse(a[2]); dkbm(p, 0); return; }
         int k = a[1] == "CHAR" ? (a[2] == "" ? ' ' : a[2][0]) : a[1] == "KEY" ? int.Parse(a[2]) : -1;
         if (a[1] == "KEY" && a[3] != "1" && (a[3] != "3" || k < 1000)) return; // clicks, and DKBM programming
         if (k >= 1000)

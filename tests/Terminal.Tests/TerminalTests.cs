@@ -2,7 +2,11 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
 using System.Threading;
+using System.Windows.Forms;
 using App;
 using Xunit;
 
@@ -68,6 +72,34 @@ public class TerminalTests : IDisposable
         Assert.Equal("4711: KEY 57 1 0", pbx.StandardOutput.ReadLine());
         for (int i = 0; i < 50 && !Ui.Window.getCachedText().Contains("9"); i++) Thread.Sleep(100);
         Assert.Equal("47119Ready", Ui.Window.getCachedText());
+    }
+
+    [Fact]
+    public void TypedDigitReachesThePbxAndBackspaceClearsIt()
+    {
+        login("1234", port);
+        pbx.StandardOutput.ReadLine(); // registered
+        Ui.KeyboardHandler.keyPressed(null, new KeyPressEventArgs('7'));
+        Assert.True(Ui.KeyboardHandler.handleSpecialKeys(Keys.Back));
+        Assert.Equal("4711: CHAR 7", pbx.StandardOutput.ReadLine());
+        Assert.Equal("4711: KEY 8 1 0", pbx.StandardOutput.ReadLine());
+    }
+
+    [Fact]
+    public void KeyProgrammedOnTheSecondDkbmPageShowsThere()
+    {
+        login("1234", port);
+        Ui.Language.getInstance().init(); // its texts from resource/ beside the tests, not beside the runner
+        typeof(Ui.Language).GetField("myResources", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Ui.Language.getInstance(), ResourceManager.CreateFileBasedResourceManager("StringMaster", Path.Combine(Path.GetDirectoryName(typeof(TerminalTests).Assembly.Location), "resource"), null));
+        Ui.DkbmForm form = new Ui.DkbmForm();
+        form.Show();
+        TabControl tabs = form.Controls.OfType<TabControl>().Single();
+        tabs.SelectedIndex = 1;
+        GarlaviaMMI.getInstance().executeKey(1016, 3, 0);
+        Ui.DkbmGrid grid = (Ui.DkbmGrid)tabs.TabPages[1].Controls[0];
+        for (int i = 0; i < 100 && grid.GetItem(1016) == null; i++) { Application.DoEvents(); Thread.Sleep(50); }
+        form.doBeforeShutdown();
+        Assert.Equal("Key 16", grid.GetItem(1016).Controls[0].Text);
     }
 
     [Fact]

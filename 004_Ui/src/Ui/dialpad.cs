@@ -285,13 +285,13 @@ namespace Ui
             this.myMainPanel.Size = new Size(0x79, 0xb2);
             this.myMainPanel.TabIndex = 4;
             base.AutoScaleMode = AutoScaleMode.Font;
+            base.ShowIcon = false; // before ClientSize: Mono sizes the client without the frame this style adds
             this.ClientSize = new Size(0x7b, 220);
             base.Controls.Add(this.myMainPanel);
             base.DoNotClose = true;
             base.MaximizeBox = false;
             base.MinimizeBox = false;
             base.Name = "Dialpad";
-            base.ShowIcon = false;
             base.ShowInTaskbar = false;
             base.StartPosition = FormStartPosition.CenterScreen;
             base.Sticky = true;
