@@ -562,7 +562,16 @@ namespace Elderix.Suite.GuiLib
         {
           return;  // do not invoke default drawing
         }
+        Control hosted = (subItem as AListSubItemControl)?.SubItemControl;
+        bool wasHidden = hosted != null && !hosted.Visible;
         subItem.Draw(e.Graphics, e.Bounds, col);
+        // Mono stacks a child first shown under the list's own item window and raises the added
+        // controls above it only when one is added, so a hosted control just shown is added again.
+        if (wasHidden && hosted.Visible)
+        {
+          Controls.Remove(hosted);
+          Controls.Add(hosted);
+        }
       }
       else
       {

@@ -17,6 +17,16 @@ namespace Elderix.Suite.GuiLib
 
 
 		/// <summary>
+		/// Keeps the set width and fits only the height, as under Windows; Mono sizes the box to its
+		/// text, so an empty box is 0 pixels wide.
+		/// </summary>
+		public override System.Drawing.Size GetPreferredSize(System.Drawing.Size constrainingSize)
+		{
+			return new System.Drawing.Size(Width, base.GetPreferredSize(constrainingSize).Height);
+		}
+
+
+		/// <summary>
 		/// Clears the text when Escape is pressed.
 		/// </summary>
 		/// <param name="m">Window message</param>
