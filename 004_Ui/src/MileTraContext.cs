@@ -91,6 +91,7 @@ class MileTraContext : ApplicationContext
     [System.STAThread]
     static void Main()
     {
+        Application.DoEvents(); // Mono posts ExitThread's quit to the first thread using Windows Forms: this one, not the splash thread
         Application.Run(getInstance());
     }
 
