@@ -159,7 +159,7 @@ public class ScreensTests : IClassFixture<Phone>
         data.load();
         data.identifyExternal = data.autodialPaste = true;
         data.save();
-        // WM_HOTKEY never arrives under X: the window's hot key handler is called as the message would.
+        // The window's hot key handler is called as WM_HOTKEY would call it.
         phone.ui(() =>
         {
             Clipboard.SetText("123 4567");
@@ -169,6 +169,26 @@ public class ScreensTests : IClassFixture<Phone>
         phone.expect("KEY 200");
         GarlaviaMMI.getInstance().executeKey(KeyCodes.FIXED_KEY_RED);
         phone.expect("KEY 201");
+    }
+
+    [Fact]
+    public void TrayIconShowsTheWindowOnTheClickTheSettingChooses()
+    {
+        MethodInfo click = typeof(Main).GetMethod("onTrayIconClick", BindingFlags.NonPublic | BindingFlags.Instance);
+        MethodInfo doubleClick = typeof(Main).GetMethod("onTrayIconDblClick", BindingFlags.NonPublic | BindingFlags.Instance);
+        object[] left = { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) };
+        foreach (bool single in new[] { true, false })
+        {
+            Properties.setProperty(Properties.UI_KEY, SettingsKeys.SysTraySingleClick, single);
+            phone.ui(() =>
+            {
+                phone.main.Hide();
+                (single ? doubleClick : click).Invoke(phone.main, left);
+                Assert.False(phone.main.Visible);
+                (single ? click : doubleClick).Invoke(phone.main, left);
+                Assert.True(phone.main.Visible);
+            });
+        }
     }
 
     [Fact]
