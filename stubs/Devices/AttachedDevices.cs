@@ -1,5 +1,7 @@
 // Stands in for the USB bus the device SDKs look at: which devices are attached, one setting for every stand-in here.
 // Environment variable MILETRA_STUB_DEVICES: comma list of USB vendor ids in hex, e.g. "047F,27BB"; tests set VendorIds.
+// Environment variable MILETRA_AUDIO_DEVICES: comma list of audio device names, default "Speakers,Microphone"; a name
+// holding "Microphone" is an input, any other an output (the media engine and core-audio stand-ins both list them).
 // Environment variable MILETRA_STUB_EVENTS: a file (e.g. a named pipe) whose lines play a headset's events in a run,
 // "<device> <Raise method> <arguments>": "spokes RaiseButtonPress HeadsetButton_Talk 1", "jabra RaiseButton HookSwitch true",
 // "eutectics SetHookState 1" (the Eutectics DLL stand-in's own entry).
@@ -18,6 +20,11 @@ namespace DeviceStubs
             .Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(v => int.Parse(v, NumberStyles.HexNumber)).ToList();
 
         public static bool IsAttached(int vendorId) => VendorIds.Contains(vendorId);
+
+        public static string[] AudioDevices => (Environment.GetEnvironmentVariable("MILETRA_AUDIO_DEVICES") ?? "Speakers,Microphone").Split(',')
+            .Select(n => n.Trim()).Where(n => n.Length > 0).ToArray();
+
+        public static bool IsInput(string audioDevice) => audioDevice.Contains("Microphone");
 
         static AttachedDevices()
         {

@@ -1,8 +1,7 @@
 // Stands in for the EyeP EMStream media engine (EMStream*, EMHandset*, secure_rtp_*, sdp_crypto_*): the
 // functions MediaWrapper calls, keeping streams, generators, RTP sessions, recorder, levels and mute as
 // state. The recorder writes a silent WAV file of the recorded length; RTP statistics count the frames
-// sent while a session ran. MILETRA_AUDIO_DEVICES (comma list, default "Speakers,Microphone") names the
-// audio devices; a name holding "Microphone" is an input, any other an output.
+// sent while a session ran. The audio devices are those of MILETRA_AUDIO_DEVICES (DeviceStubs.AttachedDevices).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -108,8 +107,7 @@ namespace MediaLib
 
         // Audio devices: 0xFFFFFFFE leaves an id as it is, uint.MaxValue is the default device.
         private static string[] devices(bool input) =>
-            (Environment.GetEnvironmentVariable("MILETRA_AUDIO_DEVICES") ?? "Speakers,Microphone").Split(',')
-                .Select(n => n.Trim()).Where(n => n.Length > 0 && n.Contains("Microphone") == input).ToArray();
+            DeviceStubs.AttachedDevices.AudioDevices.Where(n => DeviceStubs.AttachedDevices.IsInput(n) == input).ToArray();
         public static uint EMStreamAudioInputCountGet() => (uint)devices(true).Length;
         public static uint EMStreamAudioOutputCountGet() => (uint)devices(false).Length;
         public static int EMStreamAudioInputNameGet(uint id, sbyte* name, uint size) => nameGet(devices(true), id, name, size);

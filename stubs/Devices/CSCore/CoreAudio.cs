@@ -30,8 +30,8 @@ namespace CSCore.CoreAudioAPI
 
     public class MMDeviceEnumerator : IDisposable
     {
-        public static List<MMDevice> Endpoints { get; set; } = (Environment.GetEnvironmentVariable("MILETRA_AUDIO_DEVICES") ?? "Speakers,Microphone").Split(',')
-            .Select(n => new MMDevice { FriendlyName = n, DataFlow = n.Contains("Microphone") ? DataFlow.Capture : DataFlow.Render, Sessions = { new AudioSessionControl { Process = Process.GetProcessById(1) } } }).ToList();
+        public static List<MMDevice> Endpoints { get; set; } = DeviceStubs.AttachedDevices.AudioDevices
+            .Select(n => new MMDevice { FriendlyName = n, DataFlow = DeviceStubs.AttachedDevices.IsInput(n) ? DataFlow.Capture : DataFlow.Render, Sessions = { new AudioSessionControl { Process = Process.GetProcessById(1) } } }).ToList();
 
         public IEnumerable<MMDevice> EnumAudioEndpoints(DataFlow dataFlow, DeviceState state) =>
             Endpoints.Where(d => (dataFlow == DataFlow.All || d.DataFlow == dataFlow) && (d.DeviceState & state) != 0).ToList();
