@@ -5,16 +5,6 @@ internal partial class Module1
 
 {
 
-    internal static unsafe void lwf(byte* phoneUniqueId, byte resetAudio)
-
-    {
-
-        App.SatMsgHandler.handleTerminateMedia(phoneUniqueId);
-
-        App.SatMsgHandler.setSrtpActivaction(false);
-
-    }
-
     internal static unsafe void lwg(osSignalT* msgP)
 
     {

@@ -143,15 +143,23 @@ namespace MediaLib
             var copy = new SEMStreamPipeGeneratorTone[count];
             for (int i = 0; i < count; i++) copy[i] = tones[i];
             S(h).Tones[type] = copy;
+            Console.WriteLine("EMStream: " + type + " defined with " + count + " tones");
             return 0;
         }
         public static HEMSTREAMGENERATOR__* EMStreamGeneratorStart(HEMSTREAM__* h, EEMStreamPipeGeneratorType type, uint level, [MarshalAs(UnmanagedType.U1)] bool output, HEMSTREAMRTP__* rtp, [MarshalAs(UnmanagedType.U1)] bool loop, int durationMs, [MarshalAs(UnmanagedType.U1)] bool mix)
         {
             IntPtr g = newHandle();
             S(h).Generators[g] = type;
+            Console.WriteLine("EMStream: " + type + " started" + (rtp != null ? " into RTP" : ""));
             return (HEMSTREAMGENERATOR__*)g;
         }
-        public static int EMStreamGeneratorStop(HEMSTREAM__* h, HEMSTREAMGENERATOR__* g) => Streams.TryGetValue((IntPtr)h, out Stream s) && s.Generators.Remove((IntPtr)g) ? 0 : -1;
+        public static int EMStreamGeneratorStop(HEMSTREAM__* h, HEMSTREAMGENERATOR__* g)
+        {
+            if (!Streams.TryGetValue((IntPtr)h, out Stream s) || !s.Generators.TryGetValue((IntPtr)g, out EEMStreamPipeGeneratorType type)) return -1;
+            s.Generators.Remove((IntPtr)g);
+            Console.WriteLine("EMStream: " + type + " stopped");
+            return 0;
+        }
 
         // RTP sessions
         public static HEMSTREAMRTP__* EMStreamRtpOpen(HEMSTREAM__* h, uint localAddress, uint localPort, sbyte* name, EEMStreamPipeTransportType transport, [MarshalAs(UnmanagedType.U1)] bool secure)

@@ -6,7 +6,10 @@
 //                 | TM KEY <key> <activation> <modifier> | TM CHAR <c> | TM LINE <n> | TM PAGE <n>
 //   PBX -> phone: REGISTERED | REJECTED <cause: 1 unknown number, 2 wrong PIN> | ALIVE
 //                 | TM <lines for the terminal model, see Module1.lje in stubs/Terminal> | AD2 <bytes in hex>
-//                 | MEDIA <peer address> <peer port> <codec> | ENDMEDIA
+//                 | MEDIA <peer address> <peer port> <codec> <frame ms> <telephone events 0/1> <their payload type>
+//                 | ENDMEDIA
+// Tones: the dial tone is defined after registration, played off hook with nothing dialled and stopped at
+// the first digit or on hook; a digit typed in a call generates its DTMF tone.
 // A phone that hears nothing for 4 seconds has lost its registration; so does the PBX after 5 seconds.
 using System;
 using System.Collections.Generic;
@@ -23,7 +26,7 @@ class Pbx
         public string number, typed = "";
         public IPEndPoint endPoint;
         public DateTime alive;
-        public bool ringing, muted, absent;
+        public bool ringing, muted, absent, offHook;
         public UdpClient media; // the loopback peer of a call
         public string caller;
         public int page; // the DKBM page the phone shows: its 15 keys come as 1000..1014
@@ -100,6 +103,7 @@ class Pbx
                     phones[p.number] = p;
                     Console.WriteLine(p.number + " registered from " + from);
                     send(p, "REGISTERED");
+                    tm(p, "Q 2 0 1000/425/-13"); // the dial tone: 425 Hz, repeated
                     idle(p);
                     for (int k = 1001; k <= 1005; k++) p.labels[k] = "Line " + (k - 1000);
                     dkbm(p, 2000); // once the main window is up
@@ -143,19 +147,29 @@ class Pbx
             else if (!p.lit.Remove(k)) p.lit.Add(k);
             tm(p, "D " + k + " 0 " + p.labels[k], "L " + k + " 1 " + (p.lit.Contains(k) ? 2 : 0), "T 3 " + p.labels[k]);
         }
-        else if ((k >= '0' && k <= '9') || k == '*' || k == '#') { if (p.media == null && !p.ringing) { p.typed += (char)k; tm(p, "T 2 " + p.typed, "K " + p.typed.Length * 7 + " 2 1"); } }
+        else if ((k >= '0' && k <= '9') || k == '*' || k == '#')
+        {
+            if (p.media != null) send(p, "AD2 0192" + (k == '*' ? 46 : k == '#' ? 47 : 32 + k - '0').ToString("X2") + "01"); // its DTMF tone
+            else if (!p.ringing)
+            {
+                if (p.offHook && p.typed == "") send(p, "AD2 01910000"); // the dial tone stops
+                p.typed += (char)k;
+                tm(p, "T 2 " + p.typed, "K " + p.typed.Length * 7 + " 2 1");
+            }
+        }
         else if (k == 8 && p.typed.Length > 0) { p.typed = p.typed.Substring(0, p.typed.Length - 1); tm(p, "T 2 " + p.typed); }
         else if (k == 206) { p.absent = !p.absent; tm(p, "L 206 0 " + (p.absent ? 1 : 2), "T 3 " + (p.absent ? "Absent" : "Ready")); }
         else if (k == 204 && p.media != null) { p.muted = !p.muted; tm(p, "U " + (p.muted ? 1 : 0)); }
-        else if (k == 201 || (k == 205 && p.media != null)) hangUp(p, true);
+        else if (k == 201 || (k == 205 && (p.media != null || p.offHook))) hangUp(p, true);
         else if ((k == 200 || k == 205 || k == 209) && p.media == null && (p.ringing || p.typed.Length > 0))
         {
             p.media = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
             tm(p, "R 0", "T 1 " + (p.ringing ? "Connected " + p.caller : "Calling " + p.typed), "T 2 ", "K 0 2 0", "A 1", "W 1500 T 3 Connected");
-            send(p, "MEDIA 127.0.0.1 " + ((IPEndPoint)p.media.Client.LocalEndPoint).Port + " 8");
+            send(p, "MEDIA 127.0.0.1 " + ((IPEndPoint)p.media.Client.LocalEndPoint).Port + " 8 20 1 101");
             if (p.ringing) send(p, "AD2 00A30000");
             p.ringing = false;
         }
+        else if ((k == 200 || k == 205) && p.media == null && !p.ringing) { p.offHook = true; send(p, "AD2 01910200"); } // off hook: the dial tone
     }
 
     static void hangUp(Phone p, bool tell)
@@ -163,7 +177,8 @@ class Pbx
         if (p.media != null) { p.media.Close(); p.media = null; if (tell) send(p, "ENDMEDIA"); }
         if (tell) tm(p, "R 0", "U 0", "M " + (p.ringing ? 1 : 0)); // a call not answered leaves a message
         if (tell && p.ringing) send(p, "AD2 00A30000");
-        p.ringing = p.muted = false;
+        if (tell && p.offHook) send(p, "AD2 01910000"); // the dial tone stops
+        p.ringing = p.muted = p.offHook = false;
         p.typed = "";
         if (tell) idle(p);
     }

@@ -95,7 +95,9 @@ unsafe partial class Module1
     /// A TM model from the PBX: text lines (length -1: up to a zero byte), drawn and fired, then the
     /// buffer (from Marshal.AllocHGlobal) is freed. T row text | L led pattern color | R on | M on |
     /// U mute | A audio | K x y shown | D key symbol text | F/X key long double repeat pressed released |
-    /// N key symbol text (menu entries) | W ms line (the line later, through a timer).
+    /// N key symbol text (menu entries) | W ms line (the line later, through a timer) | Q tone singleShot
+    /// element... (a tone definition; an element is duration/frequency/level[/frequency/level], as the
+    /// audio adapter defines it).
     /// </summary>
     internal static void lje(TerminalC* t, byte* data, int length)
     {
@@ -131,6 +133,19 @@ unsafe partial class Module1
                     else mmi.fireFixedKey(n(1), f[2] == "1", f[3] == "1", f[4] == "1", f[5] == "1", f[6] == "1");
                     break;
                 case "N": menu.Add(new App.MenuInfo { keyId = n(1), symbolId = n(2), text = a.Length > 3 ? a[3] : "" }); break;
+                case "Q":
+                    string[] q = line.Split(' ');
+                    var tone = new MediaLib.ToneTable.Tone((MediaLib.ToneTable.ToneId)n(1), q[2] == "1");
+                    for (int e = 3; e < q.Length; e++)
+                    {
+                        int[] v = Array.ConvertAll(q[e].Split('/'), int.Parse);
+                        var element = new MediaLib.ToneTable.ToneElement(v[0], (v.Length - 1) / 2);
+                        for (int i = 0; i < element.getFrequencies().Length; i++)
+                            element.getFrequencies()[i] = new MediaLib.ToneTable.Frequency(v[1 + 2 * i], v[2 + 2 * i]);
+                        tone.addElement(element);
+                    }
+                    App.Media.getInstance().defineTone((uint)n(1), tone);
+                    break;
                 case "W":
                     AmaMessage* m = (AmaMessage*)Marshal.AllocHGlobal(sizeof(AmaMessage));
                     m->type = 1;
@@ -175,7 +190,7 @@ namespace Driver
                 }
                 catch (SocketException)
                 {
-                    App.Session.getInstance().tellAboutLogin(new App.LoginResult(App.LoginResult.LoginResultEnu.Failed));
+                    Module1.OnRegisterReject(null, (TctlIfCause)0);
                     return;
                 }
                 number = phoneNumber; rtpPort = mediaPort;
@@ -244,20 +259,18 @@ namespace Driver
             string msg = Encoding.ASCII.GetString((byte*)(sig + 1), sig->length);
             Marshal.FreeHGlobal((IntPtr)sig);
             string[] a = msg.Split(new[] { ' ', '\n' }, 2);
-            App.Session session = App.Session.getInstance();
             switch (a[0])
             {
                 case "REGISTERED":
                     lock (typeof(Gateway)) { if (!waiting) return; waiting = false; registered = true; heard = DateTime.Now; }
-                    session.tellAboutLogin(new App.LoginResult(App.LoginResult.LoginResultEnu.Succeed));
+                    Module1.OnRegisterConfirm(null);
                     break;
-                case "REJECTED": // causes 1, 2: the number or the PIN is wrong
+                case "REJECTED":
                     lock (typeof(Gateway)) waiting = false;
-                    int cause = int.Parse(a[1]);
-                    session.tellAboutLogin(new App.LoginResult(cause == 1 || cause == 2 ? App.LoginResult.LoginResultEnu.InvalidCredentials : App.LoginResult.LoginResultEnu.Failed, cause));
+                    Module1.OnRegisterReject(null, (TctlIfCause)int.Parse(a[1]));
                     break;
-                case "NOANSWER": session.tellAboutLogin(new App.LoginResult(App.LoginResult.LoginResultEnu.NoAnswerFromPbx, 3)); break;
-                case "LOST": session.tellAboutConnection(); break;
+                case "NOANSWER": Module1.OnRegisterReject(null, (TctlIfCause)3); break;
+                case "LOST": Module1.OnDeregistered(null, (TctlIfCause)3); break;
                 case "TM":
                     byte[] tm = Encoding.ASCII.GetBytes(a[1]);
                     byte* p = (byte*)Marshal.AllocHGlobal(tm.Length);
@@ -269,12 +282,12 @@ namespace Driver
                     for (int i = 0; i < ad2.Length; i++) ad2[i] = Convert.ToByte(a[1].Substring(2 * i, 2), 16);
                     fixed (byte* q = ad2) Transport.getInstance().tellAboutAd2(false, (sbyte*)q, ad2.Length);
                     break;
-                case "MEDIA": // peer address, peer port, codec
+                case "MEDIA": // peer address, peer port, codec, frame length, telephone events (0/1), their payload type
                     string[] m = a[1].Split(' ');
                     uint peer = BitConverter.ToUInt32(IPAddress.Parse(m[0]).GetAddressBytes(), 0);
-                    App.SatMsgHandler.handleEstablishMedia(null, peer, ushort.Parse(m[1]), (ushort)rtpPort, byte.Parse(m[2]), 20, false, 101, false, 3, "", "");
+                    Module1.OnEstablishMedia(null, peer, ushort.Parse(m[1]), (ushort)rtpPort, null, byte.Parse(m[2]), byte.Parse(m[3]), byte.Parse(m[4]), byte.Parse(m[5]), 0);
                     break;
-                case "ENDMEDIA": App.SatMsgHandler.handleTerminateMedia(null); break;
+                case "ENDMEDIA": Module1.lwf(null, 0); break;
             }
         }
     }

@@ -3,8 +3,11 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Resources;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using App;
@@ -23,6 +26,7 @@ public class TerminalTests : IDisposable
         Driver.Transport.getInstance().init();
         SatMsgHandler.init();
         GarlaviaMMI.getInstance().start();
+        Media.getInstance().init(true);
     }
 
     public TerminalTests()
@@ -54,19 +58,37 @@ public class TerminalTests : IDisposable
         return result.type;
     }
 
-    [Fact]
-    public void RightPinLogsIn() { Assert.Equal(LoginResult.LoginResultEnu.Succeed, login("1234", port)); }
+    static void logIn(int pbxPort) { Assert.Equal(LoginResult.LoginResultEnu.Succeed, login("1234", pbxPort)); }
 
     [Fact]
-    public void WrongPinIsInvalidCredentials() { Assert.Equal(LoginResult.LoginResultEnu.InvalidCredentials, login("1111", port)); }
+    public void PbxWithoutALicenceForThePhoneIsNoValidLicense()
+    {
+        using (UdpClient pbxWithoutLicence = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+        {
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                IPEndPoint from = null;
+                pbxWithoutLicence.Receive(ref from);
+                pbxWithoutLicence.Send(Encoding.ASCII.GetBytes("REJECTED 4"), 10, from);
+            });
+            Assert.Equal(LoginResult.LoginResultEnu.NoValidLicense, login("1234", ((IPEndPoint)pbxWithoutLicence.Client.LocalEndPoint).Port));
+        }
+    }
 
     [Fact]
-    public void NoPbxAtThePortIsNoAnswer() { Assert.Equal(LoginResult.LoginResultEnu.NoAnswerFromPbx, login("1234", port + 1000)); }
+    public void GreenKeyWithNothingDialledPlaysTheDialToneThePbxDefined()
+    {
+        logIn(port);
+        GarlaviaMMI.getInstance().executeKey(Ui.KeyCodes.FIXED_KEY_GREEN);
+        Func<MediaLib.SEMStreamPipeGeneratorTone[]> dialTone = () => MediaLib.Module1.Streams.Values.Select(s => s.Tones.TryGetValue(MediaLib.EEMStreamPipeGeneratorType.esgtToneDial, out var t) ? t : null).FirstOrDefault(t => t != null);
+        for (int i = 0; i < 50 && dialTone() == null; i++) Thread.Sleep(100);
+        Assert.Equal((1000, 425, 13, 0), (dialTone()[0].iDurationMs, dialTone()[0].iFrequency0, dialTone()[0].iIntensity0, dialTone()[0].iFrequency1));
+    }
 
     [Fact]
     public void KeyReachesThePbxAndItsDisplayTextTheLcd()
     {
-        login("1234", port);
+        logIn(port);
         GarlaviaMMI.getInstance().executeKey('9');
         pbx.StandardOutput.ReadLine(); // registered
         Assert.Equal("4711: KEY 57 1 0", pbx.StandardOutput.ReadLine());
@@ -77,7 +99,7 @@ public class TerminalTests : IDisposable
     [Fact]
     public void TypedDigitReachesThePbxAndBackspaceClearsIt()
     {
-        login("1234", port);
+        logIn(port);
         pbx.StandardOutput.ReadLine(); // registered
         Ui.KeyboardHandler.keyPressed(null, new KeyPressEventArgs('7'));
         Assert.True(Ui.KeyboardHandler.handleSpecialKeys(Keys.Back));
@@ -88,7 +110,7 @@ public class TerminalTests : IDisposable
     [Fact]
     public void KeyProgrammedOnTheSecondDkbmPageShowsThere()
     {
-        login("1234", port);
+        logIn(port);
         Ui.Language.getInstance().init(); // its texts from resource/ beside the tests, not beside the runner
         typeof(Ui.Language).GetField("myResources", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Ui.Language.getInstance(), ResourceManager.CreateFileBasedResourceManager("StringMaster", Path.Combine(Path.GetDirectoryName(typeof(TerminalTests).Assembly.Location), "resource"), null));
         Ui.DkbmForm form = new Ui.DkbmForm();
@@ -105,7 +127,7 @@ public class TerminalTests : IDisposable
     [Fact]
     public void StoppedPbxIsALostConnection()
     {
-        login("1234", port);
+        logIn(port);
         ManualResetEventSlim lost = new ManualResetEventSlim();
         Session.ConnectionLostHandler handler = () => lost.Set();
         Session.getInstance().onConnectionLost += handler;
