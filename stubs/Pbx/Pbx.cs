@@ -3,13 +3,14 @@
 // outside), "shutdown <number>" (the PBX asks the phone to shut down), "quit".
 // Protocol (UDP on the loopback network, one ASCII text message a datagram):
 //   phone -> PBX: REGISTER <number> <PIN> <rtp port> | ALIVE <number> (every second) | UNREGISTER <number>
-//                 | TM KEY <key> <activation> <modifier> | TM CHAR <c> | TM LINE <n> | TM PAGE <n>
+//                 | TM KEY <key> <activation> <modifier> | TM CHAR <c> | TM LINE <n> | TM PAGE <n> | TM LANG <n>
 //   PBX -> phone: REGISTERED | REJECTED <cause: 1 unknown number, 2 wrong PIN> | ALIVE
 //                 | TM <lines for the terminal model, see Module1.lje in stubs/Terminal> | AD2 <bytes in hex>
 //                 | MEDIA <peer address> <peer port> <codec> <frame ms> <telephone events 0/1> <their payload type>
 //                 | ENDMEDIA
 // Tones: the dial tone is defined after registration, played off hook with nothing dialled and stopped at
-// the first digit or on hook; a digit typed in a call generates its DTMF tone.
+// the first digit or on hook; a digit typed in a call generates its DTMF tone. A phone's language (a number of
+// the terminal model, 0 English) is kept while the PBX runs, reported at registration and confirmed when set.
 // A phone that hears nothing for 4 seconds has lost its registration; so does the PBX after 5 seconds.
 using System;
 using System.Collections.Generic;
@@ -38,6 +39,7 @@ class Pbx
     static Timer expiry;
     static Dictionary<string, string> accounts = new Dictionary<string, string>();
     static Dictionary<string, Phone> phones = new Dictionary<string, Phone>();
+    static Dictionary<string, int> languages = new Dictionary<string, int>();
 
     static void Main(string[] args)
     {
@@ -103,7 +105,8 @@ class Pbx
                     phones[p.number] = p;
                     Console.WriteLine(p.number + " registered from " + from);
                     send(p, "REGISTERED");
-                    tm(p, "Q 2 0 1000/425/-13"); // the dial tone: 425 Hz, repeated
+                    languages.TryGetValue(p.number, out int language);
+                    tm(p, "Q 2 0 1000/425/-13", "G " + language); // the dial tone: 425 Hz, repeated
                     idle(p);
                     for (int k = 1001; k <= 1005; k++) p.labels[k] = "Line " + (k - 1000);
                     dkbm(p, 2000); // once the main window is up
@@ -138,6 +141,7 @@ class Pbx
     static void key(Phone p, string[] a)
     {
         if (a[1] == "PAGE") { p.page = int.Parse(a[2]); dkbm(p, 0); return; }
+        if (a[1] == "LANG") { languages[p.number] = int.Parse(a[2]); tm(p, "G " + a[2]); Console.WriteLine(p.number + " language " + a[2] + " confirmed"); return; }
         int k = a[1] == "CHAR" ? (a[2] == "" ? ' ' : a[2][0]) : a[1] == "KEY" ? int.Parse(a[2]) : -1;
         if (a[1] == "KEY" && a[3] != "1" && (a[3] != "3" || k < 1000)) return; // clicks, and DKBM programming
         if (k >= 1000)

@@ -17,7 +17,8 @@ using System.Text;
 public unsafe struct AmaMessage { public int type; public void* data; }
 /// <summary>A datagram from the PBX on its way to the Transport thread: length, then the bytes.</summary>
 public struct osSignalT { public int length; }
-public struct TerminalC { public int created, started, window, srtp; }
+/// <summary>The terminal model's state; language is the PBX's language number the model holds (-1: none yet).</summary>
+public struct TerminalC { public int created, started, window, srtp, language; }
 public struct ListenerC { public int registered; }
 /// <summary>The user agent; chksum is not zero while it has its socket (SocketThread polls it then).</summary>
 public struct IaSatUserAgentC { public int chksum; }
@@ -29,7 +30,7 @@ unsafe partial class Module1
     static IaSatUserAgentC* agent;
     static T* alloc<T>(int n) where T : unmanaged { T* p = (T*)Marshal.AllocHGlobal(sizeof(T) * n); for (int i = 0; i < n; i++) p[i] = default; return p; }
 
-    internal static TerminalC* lin() { if (terminal == null) terminal = alloc<TerminalC>(1); return terminal; }
+    internal static TerminalC* lin() { if (terminal == null) { terminal = alloc<TerminalC>(1); terminal->language = -1; } return terminal; }
     internal static IaSatUserAgentC* mip() { if (agent == null) agent = alloc<IaSatUserAgentC>(1); return agent; }
     static ListenerC* listener(int i) { if (listeners == null) listeners = alloc<ListenerC>(6); return listeners + i; }
 
@@ -97,7 +98,7 @@ unsafe partial class Module1
     /// U mute | A audio | K x y shown | D key symbol text | F/X key long double repeat pressed released |
     /// N key symbol text (menu entries) | W ms line (the line later, through a timer) | Q tone singleShot
     /// element... (a tone definition; an element is duration/frequency/level[/frequency/level], as the
-    /// audio adapter defines it).
+    /// audio adapter defines it) | G language (the PBX's language number, kept by the model).
     /// </summary>
     internal static void lje(TerminalC* t, byte* data, int length)
     {
@@ -133,6 +134,7 @@ unsafe partial class Module1
                     else mmi.fireFixedKey(n(1), f[2] == "1", f[3] == "1", f[4] == "1", f[5] == "1", f[6] == "1");
                     break;
                 case "N": menu.Add(new App.MenuInfo { keyId = n(1), symbolId = n(2), text = a.Length > 3 ? a[3] : "" }); break;
+                case "G": t->language = n(1); break;
                 case "Q":
                     string[] q = line.Split(' ');
                     var tone = new MediaLib.ToneTable.Tone((MediaLib.ToneTable.ToneId)n(1), q[2] == "1");

@@ -125,6 +125,16 @@ public class TerminalTests : IDisposable
     }
 
     [Fact]
+    public void LanguageThePbxConfirmsBecomesTheProgramsCulture()
+    {
+        Ui.Language.getInstance().init();
+        logIn(port);
+        Ui.Language.getInstance().setCultureByNativeName("Deutsch");
+        for (int i = 0; i < 100 && Ui.Language.getInstance().getCultureNativeName() != "Deutsch"; i++) { Application.DoEvents(); Thread.Sleep(50); }
+        Assert.Equal("Deutsch", Ui.Language.getInstance().getCultureNativeName());
+    }
+
+    [Fact]
     public void StoppedPbxIsALostConnection()
     {
         logIn(port);

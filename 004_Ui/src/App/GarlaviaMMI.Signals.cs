@@ -20,7 +20,8 @@ namespace App
         }
 
         /// <summary>
-        /// Runs each queued signal on the state machine thread: it goes to the terminal model.
+        /// Runs each queued signal on the state machine thread: it goes to the terminal model. A TM model
+        /// that changes the model's language raises onLanguageEvent with it.
         /// </summary>
         protected override void signalHandler(object signal)
         {
@@ -30,7 +31,12 @@ namespace App
                 Module1.lkg(Module1.lin(), ch.character);
             else if (signal is TmModelHandling tm)
                 using (tm)
+                {
+                    int language = Module1.lin()->language;
                     Module1.lje(Module1.lin(), tm.charArray, tm.length);
+                    if (Module1.lin()->language != language)
+                        raise_onLanguageEvent(Module1.lin()->language);
+                }
             else if (signal is LineSelection ls)
                 Module1.ljh(Module1.lin(), ls.lineIdx);
             else if (signal is DkbmPage dp)

@@ -32,6 +32,7 @@ namespace Ui
 
         private ResourceManager myResources = null;
         private Thread myMainThread = null;
+        private SynchronizationContext myMainContext = null;
         private static Tuple[] ourLanguages;
         private static Language ourInstance = null;
         public delegate void LanguageHandler();
@@ -52,6 +53,14 @@ namespace Ui
         private void setCulture(string cultureIsoName)
         {
             CultureInfo aCultureInfo = null;
+            // Mono sets a thread's culture only on that thread: the main thread sets its own, before the
+            // screens it tells reload their texts there.
+            if (Thread.CurrentThread != myMainThread)
+            {
+                using (ExecutionContext.SuppressFlow()) // a culture set in a captured context ends with it
+                    myMainContext.Post(state => setCulture(cultureIsoName), null);
+                return;
+            }
 
             try
             {
@@ -130,6 +139,7 @@ namespace Ui
             };
 
             myMainThread = System.Threading.Thread.CurrentThread;
+            myMainContext = new System.Windows.Forms.WindowsFormsSynchronizationContext();
             // The UI culture starts out as the thread's formatting culture, for example a German
             // locale gives German resources until the PBX says otherwise.
             myMainThread.CurrentUICulture = System.Threading.Thread.CurrentThread.CurrentCulture;

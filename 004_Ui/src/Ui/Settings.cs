@@ -182,6 +182,7 @@ namespace Ui
             {
                 try
                 {
+                    Language.getInstance().onLanguageEvent -= new Language.LanguageHandler(onLanguage);
                     if (components != null)
                     {
                         components.Dispose();
