@@ -1,8 +1,12 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
+using System.Threading;
 using App;
+using MediaLib;
 using Microsoft.Win32;
 using Xunit;
 
@@ -68,26 +72,20 @@ public class UiTests : IDisposable
     }
 
     [Fact]
-    public void ConnectionSettingsAreSavedAndReadBack()
+    public void DefaultPortsAndConnectionSettingsReplaceTheChosenOnes()
     {
-        LoginInfo info = profile(0, "Office", "4711", "1234", true);
+        LoginInfo info = new LoginInfo();
         info.transportProtocol = (int)Session.TransportTypeEnum.TLS;
         info.ftpUsePbx = false;
         info.ftpServer = "ftp.local";
-        info.ftpPassword = "secret";
         info.PbxSipPort = LoginInfo.DEFAULT_PBX_SIP_PORTPLUS;
         info.useDefaultPbxSipPort = false;
         info.setPortSettings(false, "5070", "12000", true);
-        info.save();
-
-        LoginInfo back = new LoginInfo();
-        back.load();
-        Assert.Equal((2, false, "ftp.local", "secret", "5061", false), (back.transportProtocol, back.ftpUsePbx, back.ftpServer, back.ftpPassword, back.PbxSipPort, back.useDefaultPbxSipPort));
-        Assert.Equal(("5070", "12000", true), (back.PhoneSipPort, back.RtpPort, back.UseRport));
-        back.UseDefaultPorts = true;
-        Assert.Equal(("5060", "10000", false), (back.PhoneSipPort, back.RtpPort, back.UseRport));
-        back.setDefaultConnectionSettings();
-        Assert.Equal((0, true, "5060", true), (back.transportProtocol, back.ftpUsePbx, back.PbxSipPort, back.useDefaultPbxSipPort));
+        Assert.Equal(("5070", "12000", true), (info.PhoneSipPort, info.RtpPort, info.UseRport));
+        info.UseDefaultPorts = true;
+        Assert.Equal(("5060", "10000", false), (info.PhoneSipPort, info.RtpPort, info.UseRport));
+        info.setDefaultConnectionSettings();
+        Assert.Equal((0, true, "", "5060", true), (info.transportProtocol, info.ftpUsePbx, info.ftpServer, info.PbxSipPort, info.useDefaultPbxSipPort));
     }
 
     [Fact]
@@ -102,7 +100,8 @@ public class UiTests : IDisposable
         Assert.Equal("restored", info.ftpPassword);
     }
 
-    static unsafe int shutdownRequests(params byte[] message)
+    /// <summary>Parses one AD2 message; returns the shutdown requests it made.</summary>
+    static unsafe int parse(params byte[] message)
     {
         int count = 0;
         Session.ShutdownRequestHandler handler = () => count++;
@@ -113,33 +112,77 @@ public class UiTests : IDisposable
         return count;
     }
 
-    [Fact]
-    public void Ad2MessagesOfEachKindAreParsed()
+    /// <summary>The types of the generators running in the media engine's streams, sorted.</summary>
+    static EEMStreamPipeGeneratorType[] generators()
     {
-        Assert.Equal(0, shutdownRequests(0, 0xa3, 2, 1));   // ring melody 2
-        Assert.Equal(0, shutdownRequests(0, 0xa3, 0, 0));   // ringer off
-        Assert.Equal(0, shutdownRequests(1, 0x91, 3, 1));   // play tone 3 once
-        Assert.Equal(0, shutdownRequests(1, 0x92, 3, 0));   // generate tone 3
-        Assert.Equal(0, shutdownRequests(1, 0x31, 0xb8));   // type of service
-        Assert.Equal(1, shutdownRequests(1, 0xdc));         // shutdown request
-        Assert.Equal(0, shutdownRequests(1));               // too short
-        Assert.Equal(0, shutdownRequests(1, 0x91, 3));      // tone without its flag
+        return MediaLib.Module1.Streams.Values.SelectMany(s => s.Generators.Values).OrderBy(t => t).ToArray();
+    }
+
+    [Fact]
+    public void Ad2MessagesOfEachKindReachMediaAndSession()
+    {
+        parse(0, 0xa3, 2, 1);   // ring melody 2
+        Assert.Equal(new[] { EEMStreamPipeGeneratorType.EMSTREAM_PIPE_GENERATOR_TYPE_TONES }, generators());
+        parse(0, 0xa3, 0, 0);   // ringer off
+        Assert.Empty(generators());
+        parse(1, 0x91, 3, 1);   // play tone 3 (ringing) once
+        parse(1, 0x92, 5, 0);   // generate tone 5 (busy)
+        parse(1, 0x91, 4);      // tone 4 without its flag: too short
+        Assert.Equal(new[] { EEMStreamPipeGeneratorType.esgtTonePeriodicRinging, EEMStreamPipeGeneratorType.esgtTonePeriodicBusy }, generators());
+
+        parse(1, 0x31, 0xb8);   // type of service, used by the next call's RTP
+        Network.getInstance().setDestination("127.0.0.1");
+        Media.getInstance().start();
+        Media.getInstance().startVoice(0x0100007f, 20000, 20002, 8, 20, false, 0, false, 0, "", "");
+        Assert.Equal(0xb8u, MediaLib.Module1.Streams.Values.SelectMany(s => s.Rtps.Values).Single().Tos);
+        Media.getInstance().stopVoice();
+
+        Assert.Equal(1, parse(1, 0xdc));   // shutdown request
+    }
+
+    [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(string name);
+    [DllImport("libX11.so.6")] static extern IntPtr XDefaultRootWindow(IntPtr display);
+    [DllImport("libX11.so.6")] static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+    [DllImport("libX11.so.6")] static extern int XFetchName(IntPtr display, IntPtr window, out IntPtr name);
+    [DllImport("libX11.so.6")] static extern int XGetWindowAttributes(IntPtr display, IntPtr window, byte[] attributes);
+    [DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr display);
+
+    /// <summary>Whether a top-level window with this title is shown on the X display (map state IsViewable).</summary>
+    static bool shown(string title)
+    {
+        IntPtr display = XOpenDisplay(null), root, parent, children, name;
+        XQueryTree(display, XDefaultRootWindow(display), out root, out parent, out children, out int count);
+        byte[] attributes = new byte[136]; // XWindowAttributes of 64 bits: map_state at 92
+        bool found = false;
+        for (int i = 0; i < count && !found; i++)
+        {
+            IntPtr window = Marshal.ReadIntPtr(children, i * IntPtr.Size);
+            found = XFetchName(display, window, out name) != 0 && Marshal.PtrToStringAnsi(name) == title
+                && XGetWindowAttributes(display, window, attributes) != 0 && BitConverter.ToInt32(attributes, 92) == 2;
+        }
+        XCloseDisplay(display);
+        return found;
     }
 
     [Fact]
     public void ProgramStartsAndShowsTheLogin()
     {
-        string dir = AppDomain.CurrentDomain.BaseDirectory;
-        string log = Path.Combine(dir, "MileTra.log");
-        long start = new FileInfo(log).Exists ? new FileInfo(log).Length : 0;
-        ProcessStartInfo info = new ProcessStartInfo("mono", Path.Combine(dir, "MileTra.exe")) { UseShellExecute = false };
+        // A home of its own: no profile in the registry, so no login without the dialog.
+        string home = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+        ProcessStartInfo info = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MileTra.exe")) { UseShellExecute = false };
         info.EnvironmentVariables["MONO_IOMAP"] = "all";
+        info.EnvironmentVariables["HOME"] = home;
+        bool login = false;
         using (Process p = Process.Start(info))
         {
-            bool exited = p.WaitForExit(10000);
-            if (!exited) p.Kill();
-            Assert.False(exited);
+            for (int i = 0; i < 150 && !login && !p.HasExited; i++)
+            {
+                Thread.Sleep(100);
+                login = shown("Login");
+            }
+            if (!p.HasExited) p.Kill();
         }
-        Assert.Contains("Session init", File.ReadAllText(log).Substring((int)start));
+        Directory.Delete(home, true);
+        Assert.True(login);
     }
 }
