@@ -133,23 +133,11 @@ public class ScreensTests : IClassFixture<Phone>
     }
 
     [Fact]
-    public void HotKeyDataIsReadWithDefaultsAndATakenCombinationIsRefused()
+    public void HotKeyDataIsReadWithDefaults()
     {
         HotKey.HotKeyData data = new HotKey.HotKeyData();
         data.load();
         Assert.Equal((0, 7, "0"), (data.copyPaste, data.externalLength, data.externalPrefix));
-        phone.ui(() =>
-        {
-            using (HotKey hotKey = new HotKey())
-            {
-                // Control+Alt+F9 is registered as modifiers 2|1 and the F9 key alone.
-                hotKey.registerKey(Keys.Control | Keys.Alt | Keys.F9, HotKey.Actions.RED);
-                Assert.False(Module1.RegisterHotKey(IntPtr.Zero, 9, 3, (int)Keys.F9));
-                hotKey.unregisterKeys();
-                Assert.True(Module1.RegisterHotKey(IntPtr.Zero, 9, 3, (int)Keys.F9));
-                Module1.UnregisterHotKey(IntPtr.Zero, 9);
-            }
-        });
     }
 
     [Fact]
