@@ -1,12 +1,18 @@
 // Stands in for the EyeP EMStream media engine (EMStream*, EMHandset*, secure_rtp_*, sdp_crypto_*): the
 // functions MediaWrapper calls, keeping streams, generators, RTP sessions, recorder, levels and mute as
-// state. The recorder writes a silent WAV file of the recorded length; RTP statistics count the frames
-// sent while a session ran. The audio devices are those of MILETRA_AUDIO_DEVICES (DeviceStubs.AttachedDevices).
+// state. The recorder writes a silent WAV file of the recorded length. An RTP session binds its local port;
+// while its output runs it sends one datagram of silence a frame (the codec's bytes, no RTP header, no
+// encryption) to the remote address and port, and its statistics count the datagrams really sent and, while
+// its input runs, received; jitter, latency and lost, late or out-of-order packets are not measured and stay 0.
+// The audio devices are those of MILETRA_AUDIO_DEVICES (DeviceStubs.AttachedDevices).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.InteropServices;
+using System.Threading;
 
 namespace MediaLib
 {
@@ -61,7 +67,8 @@ namespace MediaLib
             public EEMStreamCodec Codec;
             public bool InputStarted, OutputStarted, Secure, Events;
             public byte[] EncryptKey, DecryptKey;
-            public DateTime StartedAt;
+            public UdpClient Socket;
+            public Timer Output;
             public SEMStreamStats Stats;
         }
 
@@ -153,33 +160,58 @@ namespace MediaLib
         }
         public static int EMStreamGeneratorStop(HEMSTREAM__* h, HEMSTREAMGENERATOR__* g) => Streams.TryGetValue((IntPtr)h, out Stream s) && s.Generators.Remove((IntPtr)g) ? 0 : -1;
 
-        // RTP sessions
+        // RTP sessions: addresses in host order; the socket is bound from open to close.
+        private static IPAddress address(uint a) => new IPAddress((uint)IPAddress.HostToNetworkOrder((int)a));
         public static HEMSTREAMRTP__* EMStreamRtpOpen(HEMSTREAM__* h, uint localAddress, uint localPort, sbyte* name, EEMStreamPipeTransportType transport, [MarshalAs(UnmanagedType.U1)] bool secure)
         {
             IntPtr r = newHandle();
-            S(h).Rtps[r] = new Rtp { Name = new string(name), LocalAddress = localAddress, LocalPort = localPort, Secure = secure };
+            Rtp p = new Rtp { Name = new string(name), LocalAddress = localAddress, LocalPort = localPort, Secure = secure };
+            p.Socket = new UdpClient(new IPEndPoint(address(localAddress), (int)localPort));
+            new Thread(() => receive(p)) { IsBackground = true }.Start();
+            S(h).Rtps[r] = p;
             return (HEMSTREAMRTP__*)r;
         }
-        public static int EMStreamRtpClose(HEMSTREAM__* h, HEMSTREAMRTP__* r) => S(h).Rtps.Remove((IntPtr)r) ? 0 : -1;
+        public static int EMStreamRtpClose(HEMSTREAM__* h, HEMSTREAMRTP__* r) { EMStreamRtpStreamOutputStop(h, r); R(h, r).Socket.Close(); return S(h).Rtps.Remove((IntPtr)r) ? 0 : -1; }
         public static int EMStreamRtpFormatSet(HEMSTREAM__* h, HEMSTREAMRTP__* r, EEMStreamCodec codec, uint frameMs) { R(h, r).Codec = codec; R(h, r).FrameMs = frameMs; return 0; }
         public static int EMStreamRtpAddressRemoteSet(HEMSTREAM__* h, HEMSTREAMRTP__* r, uint address, ushort port) { R(h, r).RemoteAddress = address; R(h, r).RemotePort = port; return 0; }
         public static int EMStreamRtpEventOutputSet(HEMSTREAM__* h, HEMSTREAMRTP__* r, [MarshalAs(UnmanagedType.U1)] bool events, ushort payloadType, [MarshalAs(UnmanagedType.U1)] bool inband) { R(h, r).Events = events; R(h, r).EventPayloadType = payloadType; return 0; }
         public static int EMStreamRtpTOSSet(HEMSTREAM__* h, HEMSTREAMRTP__* r, uint tos) { R(h, r).Tos = tos; return 0; }
-        public static int EMStreamRtpStreamStart(HEMSTREAM__* h, HEMSTREAMRTP__* r) { Rtp p = R(h, r); p.InputStarted = p.OutputStarted = true; p.StartedAt = DateTime.Now; return 0; }
-        public static int EMStreamRtpStreamInputStop(HEMSTREAM__* h, HEMSTREAMRTP__* r) { R(h, r).InputStarted = false; return 0; }
-        public static int EMStreamRtpStreamOutputStop(HEMSTREAM__* h, HEMSTREAMRTP__* r) { count(R(h, r)); R(h, r).OutputStarted = false; return 0; }
+        public static int EMStreamRtpStreamStart(HEMSTREAM__* h, HEMSTREAMRTP__* r)
+        {
+            Rtp p = R(h, r);
+            lock (p) p.InputStarted = p.OutputStarted = true;
+            p.Output = new Timer(_ => send(p), null, 0, p.FrameMs);
+            return 0;
+        }
+        public static int EMStreamRtpStreamInputStop(HEMSTREAM__* h, HEMSTREAMRTP__* r) { lock (R(h, r)) R(h, r).InputStarted = false; return 0; }
+        public static int EMStreamRtpStreamOutputStop(HEMSTREAM__* h, HEMSTREAMRTP__* r) { Rtp p = R(h, r); lock (p) p.OutputStarted = false; p.Output?.Dispose(); return 0; }
         public static bool EMStreamRtpStreamInputIsStarted(HEMSTREAM__* h, HEMSTREAMRTP__* r) => R(h, r).InputStarted;
         public static bool EMStreamRtpStreamOutputIsStarted(HEMSTREAM__* h, HEMSTREAMRTP__* r) => R(h, r).OutputStarted;
-        public static int EMStreamRtpStatisticsGet(HEMSTREAM__* h, HEMSTREAMRTP__* r, SEMStreamStats* stats) { count(R(h, r)); *stats = R(h, r).Stats; return 0; }
-        // One frame of FrameMs is sent per FrameMs of running output: G.711 carries 8 bytes a ms, G.729 one.
-        private static void count(Rtp p)
+        public static int EMStreamRtpStatisticsGet(HEMSTREAM__* h, HEMSTREAMRTP__* r, SEMStreamStats* stats) { lock (R(h, r)) *stats = R(h, r).Stats; return 0; }
+        // A frame of silence: G.711 carries 8 bytes a ms (0xFF in u-law, 0xD5 in A-law), G.729 one (zeros).
+        private static void send(Rtp p)
         {
-            if (!p.OutputStarted || p.FrameMs == 0) return;
-            DateTime now = DateTime.Now;
-            uint frames = (uint)((now - p.StartedAt).TotalMilliseconds / p.FrameMs);
-            p.StartedAt = p.StartedAt.AddMilliseconds(frames * p.FrameMs);
-            p.Stats.sentPackets += frames;
-            p.Stats.bytesSent += frames * p.FrameMs * (p.Codec == EEMStreamCodec.EMSTREAM_AUDIO_CODEC_G729A ? 1u : 8u);
+            bool g729 = p.Codec == EEMStreamCodec.EMSTREAM_AUDIO_CODEC_G729A;
+            byte[] frame = Enumerable.Repeat(g729 ? (byte)0 : p.Codec == EEMStreamCodec.EMSTREAM_AUDIO_CODEC_G711 ? (byte)0xFF : (byte)0xD5, (int)p.FrameMs * (g729 ? 1 : 8)).ToArray();
+            lock (p)
+            {
+                if (!p.OutputStarted) return;
+                try { p.Stats.bytesSent += (uint)p.Socket.Send(frame, frame.Length, new IPEndPoint(address(p.RemoteAddress), p.RemotePort)); p.Stats.sentPackets++; }
+                catch (SocketException) { } // not sent, not counted
+            }
+        }
+        private static void receive(Rtp p)
+        {
+            IPEndPoint from = null;
+            try
+            {
+                while (true)
+                {
+                    byte[] b = p.Socket.Receive(ref from);
+                    lock (p) if (p.InputStarted) { p.Stats.receivedPackets++; p.Stats.bytesReceived += (uint)b.Length; }
+                }
+            }
+            catch (Exception e) when (e is SocketException || e is ObjectDisposedException) { } // the session was closed
         }
         public static SecureRTPStatus_t secure_rtp_configure(uint encryption, uint authentication, uint reserved0, uint reserved1) { SecureEncryption = encryption; SecureAuthentication = authentication; return 0; }
         public static SecureRTPStatus_t secure_rtp_encrypt_key_set(sbyte* name, byte* key, uint length) { rtpNamed(name).EncryptKey = bytes(key, length); return 0; }

@@ -151,11 +151,23 @@ class Pbx
         else if ((k == 200 || k == 205 || k == 209) && p.media == null && (p.ringing || p.typed.Length > 0))
         {
             p.media = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            echo(p.number, p.media);
             tm(p, "R 0", "T 1 " + (p.ringing ? "Connected " + p.caller : "Calling " + p.typed), "T 2 ", "K 0 2 0", "A 1", "W 1500 T 3 Connected");
             send(p, "MEDIA 127.0.0.1 " + ((IPEndPoint)p.media.Client.LocalEndPoint).Port + " 8");
             if (p.ringing) send(p, "AD2 00A30000");
             p.ringing = false;
         }
+    }
+
+    /// <summary>The far end of a call: each datagram of the phone's media goes back to it, as the far end's own voice.</summary>
+    static void echo(string number, UdpClient media)
+    {
+        new Thread(() =>
+        {
+            int n = 0;
+            try { for (IPEndPoint from = null; ; n++) { byte[] b = media.Receive(ref from); media.Send(b, b.Length, from); } }
+            catch (Exception e) when (e is SocketException || e is ObjectDisposedException) { Console.WriteLine(number + " media: " + n + " datagrams echoed"); } // the call ended
+        }) { IsBackground = true }.Start();
     }
 
     static void hangUp(Phone p, bool tell)
