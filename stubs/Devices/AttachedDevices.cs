@@ -4,7 +4,7 @@
 // holding "Microphone" is an input, any other an output (the media engine and core-audio stand-ins both list them).
 // Environment variable MILETRA_STUB_EVENTS: a file (e.g. a named pipe) whose lines play a headset's events in a run,
 // "<device> <Raise method> <arguments>": "spokes RaiseButtonPress HeadsetButton_Talk 1", "jabra RaiseButton HookSwitch true",
-// "eutectics SetHookState 1" (the Eutectics DLL stand-in's own entry).
+// "eutectics SetHookState 1" (the Eutectics DLL stand-in's own entry), "emhandset RaiseHookSwitch 1" (the media engine's handset).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -35,7 +35,7 @@ namespace DeviceStubs
         public static void Raise(string[] a)
         {
             object device = a[0] == "spokes" ? Plantronics.UC.SpokesWrapper.Spokes.Instance : a[0] == "jabra" ? (object)JabraHidTelephonyApi.ServiceFactory.CurrentDeviceService?.AvailableDevices.FirstOrDefault() : null;
-            var method = (device?.GetType() ?? typeof(AttachedDevices)).GetMethod(a[1]);
+            var method = (a[0] == "emhandset" ? Type.GetType("MediaLib.Module1, MediaLib") : device?.GetType() ?? typeof(AttachedDevices)).GetMethod(a[1]);
             if (method == null) { Console.WriteLine("no such device or event: " + string.Join(" ", a)); return; }
             method.Invoke(device, method.GetParameters().Select((q, i) => q.ParameterType.IsEnum ? Enum.Parse(q.ParameterType, a[i + 2]) : Convert.ChangeType(a[i + 2], Nullable.GetUnderlyingType(q.ParameterType) ?? q.ParameterType)).ToArray());
             Console.WriteLine("raised " + string.Join(" ", a));

@@ -4,6 +4,7 @@
 // while its output runs it sends one datagram of silence a frame (the codec's bytes, no RTP header, no
 // encryption) to the remote address and port, and its statistics count the datagrams really sent and, while
 // its input runs, received; jitter, latency and lost, late or out-of-order packets are not measured and stay 0.
+// The handset's hook switch: RaiseHookSwitch (the stand-in's own entry, for a line of MILETRA_STUB_EVENTS).
 // The audio devices are those of MILETRA_AUDIO_DEVICES (DeviceStubs.AttachedDevices).
 using System;
 using System.Collections.Generic;
@@ -90,6 +91,12 @@ namespace MediaLib
         public static int EMHandsetShutdown() { Handsets.Clear(); HandsetInitialised = false; return 0; }
         public static HEMHANDSET__* EMHandsetOpen() { IntPtr h = newHandle(); Handsets.Add(h); return (HEMHANDSET__*)h; }
         public static int EMHandsetClose(HEMHANDSET__* h) => Handsets.Remove((IntPtr)h) ? 0 : -1;
+        // The hook switch of the open handsets, reported as Module1.OnHandsetEvent (001_MediaLib/src/Module1.cs) forwards it.
+        public static void RaiseHookSwitch(uint offHook)
+        {
+            foreach (IntPtr h in Handsets.ToArray())
+                MediaWrapper.getInstance().onHandsetCallback((HEMHANDSET__*)h, 0, EEMHandsetEvents.EMHANDSET_EVENT_HOOKSWITCH, offHook, 0);
+        }
         public static SecureRTPStatus_t secure_rtp_initialize() { SecureInitialised = true; return 0; }
         public static SecureRTPStatus_t secure_rtp_shutdown() { SecureInitialised = false; return 0; }
         public static SecureRTPStatus_t sdp_crypto_attribute_initialize() => 0;

@@ -132,6 +132,17 @@ public unsafe class MediaWrapperTests
     }
 
     [Fact]
+    public void HookSwitchIsTheSpeakerKeyWithoutHeadset()
+    {
+        int speaker = 0;
+        MediaWrapper.SpeakerHandler onSpeaker = () => speaker++;
+        media.onSpeakerEvent += onSpeaker;
+        media.onHandsetCallback(null, 0, EEMHandsetEvents.EMHANDSET_EVENT_HOOKSWITCH, 1, 0);
+        media.onSpeakerEvent -= onSpeaker;
+        Assert.Equal(1, speaker);
+    }
+
+    [Fact]
     public void ChosenDeviceFollowsDeviceChange()
     {
         // Chosen at start, the headset is not attached: the default devices are used.
