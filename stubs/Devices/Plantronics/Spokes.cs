@@ -1,6 +1,6 @@
 // Stands in for the Plantronics Spokes wrapper (Plantronics.UC.SpokesWrapper): one shared headset connection
-// whose call, ring, audio link and mute state are kept; a headset of vendor 047F is there when the
-// attached-devices setting names it. Raise... methods play the headset's events.
+// whose call, ring, audio link and mute state are kept and their changes printed; a headset of vendor 047F is
+// there when the attached-devices setting names it. Raise... methods play the headset's events.
 using System;
 using DeviceStubs;
 using Interop.Plantronics;
@@ -49,10 +49,11 @@ namespace Plantronics.UC.SpokesWrapper
         private DebugLogger logger;
         public bool Connected { get; private set; }
         public int CallId { get; private set; }
-        public bool Ringing { get; private set; }
-        public bool InCall { get; private set; }
-        public bool AudioLink { get; private set; }
-        public bool Muted { get; private set; }
+        private bool ringing, inCall, audioLink, muted;
+        public bool Ringing { get => ringing; private set { if (ringing != value) Console.WriteLine("spokes ringing " + (ringing = value)); } }
+        public bool InCall { get => inCall; private set { if (inCall != value) Console.WriteLine("spokes in call " + (inCall = value)); } }
+        public bool AudioLink { get => audioLink; private set { if (audioLink != value) Console.WriteLine("spokes audio link " + (audioLink = value)); } }
+        public bool Muted { get => muted; private set { if (muted != value) Console.WriteLine("spokes muted " + (muted = value)); } }
 
         public void SetLogger(DebugLogger logger) => this.logger = logger;
         public bool IsSpokesInstalled(int version) => true;
