@@ -53,14 +53,11 @@ namespace Ui
         private void setCulture(string cultureIsoName)
         {
             CultureInfo aCultureInfo = null;
-            // Mono sets a thread's culture only on that thread: the main thread sets its own, before the
-            // screens it tells reload their texts there.
+            // Mono sets a thread's culture only on that thread: the main thread sets its own too, before
+            // the screens it tells reload their texts there.
             if (Thread.CurrentThread != myMainThread)
-            {
                 using (ExecutionContext.SuppressFlow()) // a culture set in a captured context ends with it
                     myMainContext.Post(state => setCulture(cultureIsoName), null);
-                return;
-            }
 
             try
             {
