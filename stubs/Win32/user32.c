@@ -189,18 +189,27 @@ int SetForegroundWindow(Window hwnd)
 	return 1;
 }
 
-/* Shows (any command but SW_HIDE, 0) or hides the window; gives whether it was visible. */
+/* Mono's embedding API, exported by the mono executable that loads this library. */
+void *mono_image_loaded(const char *name);
+void *mono_class_from_name(void *image, const char *name_space, const char *name);
+void *mono_class_get_method_from_name(void *klass, const char *name, int param_count);
+void *mono_runtime_invoke(void *method, void *obj, void **params, void **exc);
+
+/* Shows (any command but SW_HIDE, 0) or hides the window; gives whether it was visible. On Windows the
+   window gets WM_SHOWWINDOW, on which WinForms sets the form's Visible; Mono's X11 driver draws only the
+   windows it mapped itself, so the form's Control.Visible is set here (Mono maps it without activating it). */
 int ShowWindow(Window hwnd, int cmd)
 {
 	Display *d = dpy();
 	XWindowAttributes a;
+	void *control = mono_class_from_name(mono_image_loaded("System.Windows.Forms"), "System.Windows.Forms", "Control");
+	void *form, *arg = &hwnd;
+	char on = cmd != 0;
 	if (!d || !XGetWindowAttributes(d, whole(d, hwnd), &a))
 		return 0;
-	if (cmd)
-		XMapWindow(d, hwnd), XMapWindow(d, whole(d, hwnd));
-	else
-		XUnmapWindow(d, whole(d, hwnd));
-	XFlush(d);
+	form = mono_runtime_invoke(mono_class_get_method_from_name(control, "FromHandle", 1), NULL, &arg, NULL);
+	arg = &on;
+	mono_runtime_invoke(mono_class_get_method_from_name(control, "set_Visible", 1), form, &arg, NULL);
 	return a.map_state != IsUnmapped;
 }
 
