@@ -195,7 +195,10 @@ namespace MediaLib
         {
             Rtp p = R(h, r);
             lock (p) p.InputStarted = p.OutputStarted = true;
-            p.Output = new Timer(_ => send(p), null, 0, p.FrameMs);
+            // A frame of silence: G.711 carries 8 bytes a ms (0xFF in u-law, 0xD5 in A-law), G.729 one (zeros).
+            bool g729 = p.Codec == EEMStreamCodec.EMSTREAM_AUDIO_CODEC_G729A;
+            byte[] frame = Enumerable.Repeat(g729 ? (byte)0 : p.Codec == EEMStreamCodec.EMSTREAM_AUDIO_CODEC_G711 ? (byte)0xFF : (byte)0xD5, (int)p.FrameMs * (g729 ? 1 : 8)).ToArray();
+            p.Output = new Timer(_ => send(p, frame), null, 0, p.FrameMs);
             return 0;
         }
         public static int EMStreamRtpStreamInputStop(HEMSTREAM__* h, HEMSTREAMRTP__* r) { lock (R(h, r)) R(h, r).InputStarted = false; return 0; }
@@ -203,11 +206,8 @@ namespace MediaLib
         public static bool EMStreamRtpStreamInputIsStarted(HEMSTREAM__* h, HEMSTREAMRTP__* r) => R(h, r).InputStarted;
         public static bool EMStreamRtpStreamOutputIsStarted(HEMSTREAM__* h, HEMSTREAMRTP__* r) => R(h, r).OutputStarted;
         public static int EMStreamRtpStatisticsGet(HEMSTREAM__* h, HEMSTREAMRTP__* r, SEMStreamStats* stats) { lock (R(h, r)) *stats = R(h, r).Stats; return 0; }
-        // A frame of silence: G.711 carries 8 bytes a ms (0xFF in u-law, 0xD5 in A-law), G.729 one (zeros).
-        private static void send(Rtp p)
+        private static void send(Rtp p, byte[] frame)
         {
-            bool g729 = p.Codec == EEMStreamCodec.EMSTREAM_AUDIO_CODEC_G729A;
-            byte[] frame = Enumerable.Repeat(g729 ? (byte)0 : p.Codec == EEMStreamCodec.EMSTREAM_AUDIO_CODEC_G711 ? (byte)0xFF : (byte)0xD5, (int)p.FrameMs * (g729 ? 1 : 8)).ToArray();
             lock (p)
             {
                 if (!p.OutputStarted) return;
