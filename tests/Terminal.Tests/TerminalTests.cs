@@ -111,8 +111,7 @@ public class TerminalTests : IDisposable
     public void KeyProgrammedOnTheSecondDkbmPageShowsThere()
     {
         logIn(port);
-        Ui.Language.getInstance().init(); // its texts from resource/ beside the tests, not beside the runner
-        typeof(Ui.Language).GetField("myResources", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Ui.Language.getInstance(), ResourceManager.CreateFileBasedResourceManager("StringMaster", Path.Combine(Path.GetDirectoryName(typeof(TerminalTests).Assembly.Location), "resource"), null));
+        initLanguage();
         Ui.DkbmForm form = new Ui.DkbmForm();
         form.Show();
         TabControl tabs = form.Controls.OfType<TabControl>().Single();
@@ -124,6 +123,12 @@ public class TerminalTests : IDisposable
         Assert.Equal("Key 16", grid.GetItem(1016).Controls[0].Text);
     }
 
+    static void initLanguage()
+    {
+        Ui.Language.getInstance().init(); // its texts from resource/ beside the tests, not beside the runner
+        typeof(Ui.Language).GetField("myResources", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Ui.Language.getInstance(), ResourceManager.CreateFileBasedResourceManager("StringMaster", Path.Combine(Path.GetDirectoryName(typeof(TerminalTests).Assembly.Location), "resource"), null));
+    }
+
     [Fact]
     public void LanguageThePbxConfirmsBecomesTheProgramsCulture()
     {
@@ -132,6 +137,24 @@ public class TerminalTests : IDisposable
         Ui.Language.getInstance().setCultureByNativeName("Deutsch");
         for (int i = 0; i < 100 && Ui.Language.getInstance().getCultureNativeName() != "Deutsch"; i++) { Application.DoEvents(); Thread.Sleep(50); }
         Assert.Equal("Deutsch", Ui.Language.getInstance().getCultureNativeName());
+    }
+
+    [Fact]
+    public void LanguageConfirmedAfterASettingsCancelReachesNoDisposedSettings()
+    {
+        initLanguage();
+        logIn(port);
+        Ui.Settings settings = new Ui.Settings(null); // as Main makes and initialises it
+        settings.init();
+        settings.Show();
+        settings.Controls.Find("myCancelButton", true).OfType<Button>().Single().PerformClick();
+        settings.Dispose(); // as Main.onSettings does at the next open
+        Delegate listeners = (Delegate)typeof(Ui.Language).GetField("onLanguageEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Ui.Language.getInstance());
+        Assert.DoesNotContain(listeners?.GetInvocationList() ?? new Delegate[0], d => d.Target == settings);
+        string other = Ui.Language.getInstance().getCultureNativeName() == "English" ? "Deutsch" : "English";
+        Ui.Language.getInstance().setCultureByNativeName(other);
+        for (int i = 0; i < 100 && Ui.Language.getInstance().getCultureNativeName() != other; i++) { Application.DoEvents(); Thread.Sleep(50); }
+        Assert.Equal(other, Ui.Language.getInstance().getCultureNativeName());
     }
 
     [Fact]

@@ -276,7 +276,8 @@ namespace Ui
 			myLanguageComboBox.Items.Clear();
 			myLanguageComboBox.Items.AddRange(Language.getInstance().getAllCultureNativeName());
 			myLanguageComboBox.SelectedItem = Language.getInstance().getCultureNativeName();
-			// Register for a language change notification
+			// Register for a language change notification, once however often init runs
+			Language.getInstance().onLanguageEvent -= new Language.LanguageHandler(onLanguage);
 			Language.getInstance().onLanguageEvent += new Language.LanguageHandler(onLanguage);
 		}
 
