@@ -265,8 +265,16 @@ int ReleaseDC(Window hwnd, void *hdc)
 	return 1;
 }
 
-/* No window procedure of Mono's WinForms is reachable from here: every message is unknown. */
-intptr_t SendMessage(Window hwnd, unsigned msg, intptr_t wparam, intptr_t lparam) { return 0; }
+/* The message goes to the window's own procedure through Mono's WinForms (XplatUI.SendMessage), which
+   calls it at once on the window's thread or hands it over to that thread and waits; gives its result. */
+void *mono_object_unbox(void *obj);
+intptr_t SendMessage(Window hwnd, unsigned msg, intptr_t wparam, intptr_t lparam)
+{
+	void *xplatui = mono_class_from_name(mono_image_loaded("System.Windows.Forms"), "System.Windows.Forms", "XplatUI");
+	void *args[] = { &hwnd, &msg, &wparam, &lparam }, *exc = NULL, *result;
+	result = mono_runtime_invoke(mono_class_get_method_from_name(xplatui, "SendMessage", 4), NULL, args, &exc);
+	return result && !exc ? *(intptr_t *)mono_object_unbox(result) : 0;
+}
 int PostMessage(Window hwnd, unsigned msg, uintptr_t wparam, uintptr_t lparam) { return 0; }
 
 /* A hook is remembered by its procedure; X gives no input of other programs to call it with. */
