@@ -39,6 +39,12 @@ namespace MediaLib
             // never overlap.
             lock (this)
             {
+                // An already active driver is kept with its handlers and link state
+                if (myHandset != null)
+                {
+                    return;
+                }
+
                 // Initialize
                 if (myHandset == null)
                 {
@@ -118,8 +124,8 @@ namespace MediaLib
                         logger.Warn("Init exception" + e.ToString());
                     }
                 }
-                // Link state resets on every init, so the next setLink(true) always reaches the
-                // driver.
+                // Link state resets on every init that selects a driver, so the next setLink(true)
+                // always reaches the driver.
                 myLink = false;
             }
         }
