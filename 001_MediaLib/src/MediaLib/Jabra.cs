@@ -189,9 +189,15 @@ namespace MediaLib
                         // first so onButtonEvent sees the new state when the echoed hook event
                         // arrives.
                         MediaWrapper.getInstance().setMixerEventProcessing(false);
-                        this.myLinkActive = true;
-                        this.myDevice.SetHookState(true);
-                        MediaWrapper.getInstance().setMixerEventProcessing(true);
+                        try
+                        {
+                            this.myLinkActive = true;
+                            this.myDevice.SetHookState(true);
+                        }
+                        finally
+                        {
+                            MediaWrapper.getInstance().setMixerEventProcessing(true);
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -219,9 +225,15 @@ namespace MediaLib
                     {
                         ourLogger.Debug("Jabra driver unlinkDevice");
                         MediaWrapper.getInstance().setMixerEventProcessing(false);
-                        this.myLinkActive = false;
-                        this.myDevice.SetHookState(false);
-                        MediaWrapper.getInstance().setMixerEventProcessing(true);
+                        try
+                        {
+                            this.myLinkActive = false;
+                            this.myDevice.SetHookState(false);
+                        }
+                        finally
+                        {
+                            MediaWrapper.getInstance().setMixerEventProcessing(true);
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -237,8 +249,8 @@ namespace MediaLib
 
         /// <summary>
         /// With singleshot, a one-second timer turns the ringer back off in ringTimeout. Each call
-        /// makes a new timer, so a second singleshot call before the first fires replaces the field
-        /// reference.
+        /// makes a new timer, so a second singleshot call before the first fires stops and replaces
+        /// the first.
         /// </summary>
         public override void ringer([MarshalAs(UnmanagedType.U1)]bool on, [MarshalAs(UnmanagedType.U1)]bool singleshot)
         {
@@ -250,7 +262,13 @@ namespace MediaLib
                     {
                         if (on && singleshot)
                         {
+                            if (this.myRingTimer != null)
+                            {
+                                this.myRingTimer.Stop();
+                                this.myRingTimer.Dispose();
+                            }
                             this.myRingTimer = new System.Timers.Timer();
+                            this.myRingTimer.AutoReset = false;
                             this.myRingTimer.Elapsed += this.ringTimeout;
                             this.myRingTimer.Interval = 1000.0;
                             this.myRingTimer.Start();
@@ -644,8 +662,13 @@ namespace MediaLib
             {
                 try
                 {
-                    this.myRingTimer.Stop();
-                    this.myRingTimer = null;
+                    System.Timers.Timer timer = (System.Timers.Timer)source;
+                    timer.Stop();
+                    timer.Dispose();
+                    if (this.myRingTimer == timer)
+                    {
+                        this.myRingTimer = null;
+                    }
                     if (this.myDevice != null)
                     {
                         this.myDevice.SetRinger(false);
