@@ -48,10 +48,11 @@ public unsafe class MediaWrapperTests
         var stream = Streams.Values.Single(s => s.Generators.ContainsValue(EEMStreamPipeGeneratorType.esgtTonePeriodicBusy));
         var tones = stream.Tones[EEMStreamPipeGeneratorType.esgtTonePeriodicBusy];
         // Intensities lose the global correction (2) and gain the tone's own (1); a single
-        // frequency clears the second pair; the single-shot end mark is not counted.
-        Assert.Equal(2, tones.Length);
+        // frequency clears the second pair; the single-shot end mark is counted and all zero.
+        Assert.Equal(3, tones.Length);
         Assert.Equal(new[] { 500, 425, 9, 450, 19 }, new[] { tones[0].iDurationMs, tones[0].iFrequency0, tones[0].iIntensity0, tones[0].iFrequency1, tones[0].iIntensity1 });
         Assert.Equal(new[] { 300, 400, 4, 0, 0 }, new[] { tones[1].iDurationMs, tones[1].iFrequency0, tones[1].iIntensity0, tones[1].iFrequency1, tones[1].iIntensity1 });
+        Assert.Equal(new[] { 0, 0, 0, 0, 0 }, new[] { tones[2].iDurationMs, tones[2].iFrequency0, tones[2].iIntensity0, tones[2].iFrequency1, tones[2].iIntensity1 });
         Assert.True(media.isToneActive());
 
         media.playTone(0, false, false);

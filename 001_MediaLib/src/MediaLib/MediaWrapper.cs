@@ -569,7 +569,7 @@ namespace MediaLib
                         if (singleShot || tone.getSingleShot())
                         {
                             // The terminator goes in the extra slot added when toneCount was
-                            // increased; the count passed to the generator below excludes it.
+                            // increased; the count passed to the generator below includes it.
                             SEMStreamPipeGeneratorTone* last = toneTable + (toneCount - 1);
                             last->iIntensity0 = 0;
                             last->iFrequency0 = 0;
@@ -579,7 +579,7 @@ namespace MediaLib
                         }
 
                         ourLogger.Debug("Playtone= " + ((ToneTable.ToneId)toneId).ToString());
-                        EMStreamGeneratorDefine(myPlayerStream, ToneTable.toneToEyeP((ToneTable.ToneId)toneId), toneTable, (uint)tone.getElements().Count);
+                        EMStreamGeneratorDefine(myPlayerStream, ToneTable.toneToEyeP((ToneTable.ToneId)toneId), toneTable, (uint)toneCount);
                         myPlayerGenerator = EMStreamGeneratorStart(myPlayerStream, ToneTable.toneToEyeP((ToneTable.ToneId)toneId), 0, true, null, true, 0, false);
                         freeMemory(toneTable);
 
