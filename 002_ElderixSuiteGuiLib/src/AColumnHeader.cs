@@ -209,7 +209,7 @@ namespace Elderix.Suite.GuiLib
                 if(on) Width = m_oldWidth;
                 else
                 {
-                    m_oldWidth = Width;
+                    m_oldWidth = base.Width;
                     Width = 0;
                 }
             }
