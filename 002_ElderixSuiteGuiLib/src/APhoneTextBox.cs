@@ -55,9 +55,9 @@ namespace Elderix.Suite.GuiLib
 			string allowed = "+#*";
 			if (m_numericOnly)
 			{
-				// Everything except digits and + # * is dropped, including Backspace and other
+				// Everything except digits, Backspace and + # * is dropped, including other
 				// control characters.
-				if (!(char.IsDigit(e.KeyChar) || allowed.Contains(e.KeyChar.ToString())))
+				if (!(char.IsDigit(e.KeyChar) || e.KeyChar == '\b' || allowed.Contains(e.KeyChar.ToString())))
 				{
 					e.Handled = true;
 				}
