@@ -2316,7 +2316,7 @@ namespace Elderix.Suite.GuiLib
                     {
                         // The master refreshes its group before a drag, so the forms touching it
                         // at that moment move with it.
-                        if (IsMasterForm)
+                        if (m_frmMan != null && IsMasterForm)
                         {
                             this.m_frmMan.RefreshStuckForms();
                         }
@@ -3218,7 +3218,7 @@ namespace Elderix.Suite.GuiLib
 
         private void m_titleBarMenu_Opened(object sender, EventArgs e)
         {
-            if (IsMasterForm || !IsStuckToOther)
+            if (!IsStuckToOther || IsMasterForm)
             {
                 m_tsMenuItemWinSettings.Enabled = true;
             }
