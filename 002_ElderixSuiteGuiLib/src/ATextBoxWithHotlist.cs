@@ -257,6 +257,13 @@ namespace Elderix.Suite.GuiLib {
 			// The flag lasts for exactly one change and is reset here, so every programmatic Text
 			// assignment must set it just before.
 			if (!m_ignoreChange) {
+				// Typing while an item is highlighted drops that item and goes back to typed input.
+				if (m_isItemSelected) {
+					m_isItemSelected = false;
+					if (m_hotlistActive) {
+						m_hotList.List.SelectedIndex = -1;
+					}
+				}
 				// Text shown from a highlighted list item is not user input and must not replace
 				// m_writtenText.
 				if (!m_isItemSelected) {
