@@ -331,12 +331,14 @@ namespace Elderix.Suite.GuiLib
         {
             // Pushed is set whether or not the button is enabled.
             State = AButtonState.Pushed;
+            base.OnMouseDown(e);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
             // Release always returns to Normal, even while the pointer is still over the button.
             State = AButtonState.Normal;
+            base.OnMouseUp(e);
         }
 
         protected override void OnMouseEnter(EventArgs e)
