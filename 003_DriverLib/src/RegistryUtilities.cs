@@ -40,7 +40,7 @@ namespace DriverLib
             String[] valueNames = sourceKey.GetValueNames();
             foreach (string valueName in valueNames)
             {
-                Object objValue = sourceKey.GetValue(valueName);
+                Object objValue = sourceKey.GetValue(valueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
                 RegistryValueKind valKind = sourceKey.GetValueKind(valueName);
                 destinationKey.SetValue(valueName, objValue, valKind);
             }
