@@ -48,7 +48,7 @@ public class IpcFixture : IDisposable
     public void send(string request, int port = 17666)
     {
         while (client.Available > 0) next();
-        byte[] b = Encoding.ASCII.GetBytes(request);
+        byte[] b = Encoding.GetEncoding(1251).GetBytes(request); // as the program reads it
         client.Send(b, b.Length, new IPEndPoint(IPAddress.Loopback, port));
     }
 
@@ -57,7 +57,7 @@ public class IpcFixture : IDisposable
     string loginAnswer;
     public string login()
     {
-        return loginAnswer ?? (loginAnswer = ask("<login username=\"4711\" unique-id=\"00:11:22:33:44:55\" server=\"127.0.0.1\" language=\"English\" client=\"test\" transportprotocol=\"0\" pbxsipport=\"" + PbxPort + "\"/>"));
+        return loginAnswer ?? (loginAnswer = ask("<login username=\"4711\" unique-id=\"00:11:22:33:44:55\" server=\"127.0.0.1\" language=\"English\" client=\"Тест\" transportprotocol=\"0\" pbxsipport=\"" + PbxPort + "\"/>"));
     }
 
     public void Dispose()
@@ -75,7 +75,11 @@ public class IpcTests : IClassFixture<IpcFixture>
     public IpcTests(IpcFixture fixture) { ipc = fixture; }
 
     [Fact]
-    public void LoginIsAnsweredWithItsResult() { Assert.Equal("<login result=\"Succeed\" />", ipc.login()); }
+    public void LoginIsAnsweredWithItsResult()
+    {
+        Assert.Equal("<login result=\"Succeed\" />", ipc.login());
+        Assert.Equal("Тест", MileTraContext.getClient()); // a Cyrillic client name as code page 1251 brings it
+    }
 
     [Theory]
     [InlineData("input")]

@@ -23,9 +23,7 @@ namespace App.Ipc
         /// <param name="data">Data bytes buffer.</param>
         public static void decode(string data)
         {
-            MemoryStream ms = new MemoryStream(Encoding.GetEncoding(1251).GetBytes(data));
-            ms.Seek(0, SeekOrigin.Begin);
-            XmlTextReader reader = new XmlTextReader(ms);
+            XmlTextReader reader = new XmlTextReader(new StringReader(data));
             reader.XmlResolver = null;
             while (reader.Read())
             {
@@ -117,7 +115,6 @@ namespace App.Ipc
             }
             reader.Close();
             if (reader != null) reader.Dispose();
-            if (ms != null) ms.Dispose();
         }
     }
 }
