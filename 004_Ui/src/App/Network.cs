@@ -125,9 +125,12 @@ namespace App
             {
                 int idx;
                 // An out-of-range selection, including DEFAULT, falls back to myDefaultIdx. If no
-                // adapter matched in init, that is still DEFAULT and the indexer throws.
+                // adapter matched in init, that is still DEFAULT and no adapter address is used.
                 idx = (mySelectedIdx < myInterfaces.Count) ? mySelectedIdx : myDefaultIdx;
-                address = myInterfaces[idx].ipAddress;
+                if (idx < myInterfaces.Count)
+                {
+                    address = myInterfaces[idx].ipAddress;
+                }
             }
             return address;
         }
