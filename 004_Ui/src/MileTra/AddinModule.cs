@@ -407,7 +407,38 @@ namespace MileTra {
         }
 
         private void onCommandBarCallButtonClick(object sender) {
+            if (sender == myInspectorCommandBarCallButton) {
+                openInspectorCallDialog();
+                return;
+            }
             openCallDialog();
+        }
+
+        private void openInspectorCallDialog() {
+            Microsoft.Office.Interop.Outlook.Inspector myInspector = OutlookApp.ActiveInspector();
+            if (myInspector == null) {
+                return;
+            }
+            try
+            {
+                object myItem = myInspector.CurrentItem;
+                try
+                {
+                    if (myItem is ContactItem)
+                    {
+                        CallContact myDialog = new CallContact();
+                        if (myDialog.init((ContactItem)myItem)) {
+                            myDialog.ShowDialog();
+                        }
+                        myDialog.Dispose();
+                    }
+                }finally {
+                    Marshal.ReleaseComObject(myItem);
+                }
+            }finally
+            {
+                Marshal.ReleaseComObject(myInspector);
+            }
         }
 
         private void onRibbonContextButtonClick(System.Object sender, IRibbonControl control, bool pressed)
