@@ -133,11 +133,11 @@ namespace MileTra
 
             try
             {
-                this.mySocket.ReceiveFrom(buffer, ref this.myEndPoint);
+                int received = this.mySocket.ReceiveFrom(buffer, ref this.myEndPoint);
 
-                // The whole 2048-byte buffer is decoded, not just the bytes received, so the
-                // string carries trailing NUL characters after a short datagram.
-                string recvData = System.Text.Encoding.GetEncoding(1251).GetString(buffer);
+                // Only the bytes received are decoded, so the string carries no trailing NUL
+                // characters after a short datagram.
+                string recvData = System.Text.Encoding.GetEncoding(1251).GetString(buffer, 0, received);
 
                 // With no subscriber this throws, and the general catch below stops the receive
                 // loop.
