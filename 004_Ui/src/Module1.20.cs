@@ -409,7 +409,7 @@ internal partial class Module1 {
         ushort wO = (ushort)(((*(int*)((nint)a + 4 + 4)) - (*(int*)((nint)a + 4))) >> 2);
         ushort wO1 = (*(ushort*)((nint)a + 56));
         if (wO1 == 0)   return;
-        if (wO >= wO1)   return;
+        if (wO <= wO1)   return;
         Display* pEO = (Display*)((nint)a + 36);
         if ((*(int*)(pEO)) == (int)amr)   return;
         if ((*(int*)((nint)a + 40)) == 0)   return;
