@@ -19,9 +19,9 @@ internal partial class Module1
     /// The high bit of the result is set while the key is down; the low bit only reports a press
     /// since an earlier call.
     /// </summary>
-    [DllImport("user32.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl, SetLastError = false, EntryPoint = "GetAsyncKeyState")]
+    [DllImport("user32.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, SetLastError = false, EntryPoint = "GetAsyncKeyState")]
     public static extern short GetAsyncKeyState(int vKey);
-    [DllImport("user32.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl, SetLastError = false, EntryPoint = "SetForegroundWindow")]
+    [DllImport("user32.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, SetLastError = false, EntryPoint = "SetForegroundWindow")]
     public static extern bool SetForegroundWindow(IntPtr hWnd);
     /// <summary>
     /// Each key-down sent here needs a matching call with KEYEVENTF_KEYUP in dwFlags, or the key
