@@ -440,7 +440,7 @@ namespace Sample
             socketError = null;
 
             // One byte more than the largest payload read here; ReceiveFrom fails on a datagram
-            // that does not fit, and that failure lands in the inner catch.
+            // that does not fit, and that SocketException reaches the outer handler.
             packetIn = new byte[1473];
 
 
@@ -471,9 +471,13 @@ namespace Sample
                 }
                 catch (System.Exception caught)
                 {
-                    // The inner catch takes every exception, SocketException included, so the
-                    // outer handler is never reached and this method returns true even after a
-                    // receive failure.
+                    // A SocketException is passed on to the outer handler, which returns false;
+                    // any other exception is logged here and the method returns true.
+                    if (caught is System.Net.Sockets.SocketException)
+                    {
+                        throw;
+                    }
+
                     receiveError = caught;
 
                     NLog.LogManager.GetLogger("PBX Integration").Warn("Exception caught: No packet received for >60s (but expecting keep alive requests)", receiveError);
