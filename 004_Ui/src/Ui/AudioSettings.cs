@@ -156,11 +156,17 @@ namespace Ui
             myMediaInfo.save();
             App.Media.getInstance().updateData();
 
-            // This multiplies back to the engine scale, so 10 gives 65000. A remainder dropped in
-            // init is not restored, and any engine volume that is not a multiple of 6500 changes
-            // once Apply runs.
-            App.Media.getInstance().setInputVolume(myInputVolumeTrackBar.Value * 6500);
-            App.Media.getInstance().setOutputVolume(myOutputVolumeTrackBar.Value * 6500);
+            // This multiplies back to the engine scale, so 10 gives 65000. A volume is written
+            // only when its track bar no longer matches the engine, so an untouched volume keeps
+            // any remainder dropped in init.
+            if (myInputVolumeTrackBar.Value != App.Media.getInstance().getInputVolume() / 6500)
+            {
+                App.Media.getInstance().setInputVolume(myInputVolumeTrackBar.Value * 6500);
+            }
+            if (myOutputVolumeTrackBar.Value != App.Media.getInstance().getOutputVolume() / 6500)
+            {
+                App.Media.getInstance().setOutputVolume(myOutputVolumeTrackBar.Value * 6500);
+            }
         }
 
         private void globalizeText()
