@@ -2,9 +2,12 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Resources;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using App;
 using MediaLib;
 using Microsoft.Win32;
@@ -86,6 +89,19 @@ public class UiTests : IDisposable
         Assert.Equal(("5060", "10000", false), (info.PhoneSipPort, info.RtpPort, info.UseRport));
         info.setDefaultConnectionSettings();
         Assert.Equal((0, true, "", "5060", true), (info.transportProtocol, info.ftpUsePbx, info.ftpServer, info.PbxSipPort, info.useDefaultPbxSipPort));
+
+        // In the dialog, Default shows the defaults and only Ok would keep them: Cancel leaves the chosen ones.
+        info.transportProtocol = (int)Session.TransportTypeEnum.TLS;
+        info.ftpServer = "ftp.local";
+        Ui.Language.getInstance().init();
+        typeof(Ui.Language).GetField("myResources", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Ui.Language.getInstance(), ResourceManager.CreateFileBasedResourceManager("StringMaster", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resource"), null));
+        Ui.ConnectionSettings dialog = new Ui.ConnectionSettings();
+        dialog.init(info);
+        dialog.Show();
+        ((Button)dialog.Controls.Find("myDefaultButton", true)[0]).PerformClick();
+        Assert.Equal(("UDP", ""), (dialog.Controls.Find("myTransportProtocolComboBox", true)[0].Text, dialog.Controls.Find("myFtpServerTextBox", true)[0].Text));
+        ((Button)dialog.Controls.Find("myCancelButton", true)[0]).PerformClick();
+        Assert.Equal(((int)Session.TransportTypeEnum.TLS, "ftp.local"), (info.transportProtocol, info.ftpServer));
     }
 
     [Fact]
