@@ -261,6 +261,8 @@ namespace Ui
       {
         try
         {
+          App.GarlaviaMMI.getInstance().onFixedKeyEvent -= new App.GarlaviaMMI.KeyHandler(onKeyActivationChanged);
+
           if (components != null)
           {
             components.Dispose();
