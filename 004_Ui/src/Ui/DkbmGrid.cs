@@ -393,6 +393,7 @@ namespace Ui
 			GridPos gridPos = new GridPos(this);
 			Point location = item.Location;
 			Point point = PointToClient(location);
+			point.Offset(-AutoScrollPosition.X, -AutoScrollPosition.Y);
 			// The column follows the key's horizontal centre, rounded to the nearest cell; a
 			// column past the last wraps to the start of the next row.
 			gridPos.col = (item.Width / 2 + point.X) / m_snapX;
