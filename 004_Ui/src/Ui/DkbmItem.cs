@@ -211,8 +211,7 @@ namespace Ui
         {
             get
             {
-                Point loc = m_grid.Location;
-                Point locDefault = m_grid.PointToScreen( loc );
+                Point locDefault = m_grid.PointToScreen( Point.Empty );
                 Size size = m_grid.Size;
                 Rectangle gridRect = new Rectangle( locDefault, size );
 
