@@ -309,6 +309,9 @@ namespace Ui
       {
         try
         {
+          App.GarlaviaMMI.getInstance().onFlexKeyEvent -= new App.GarlaviaMMI.KeyHandler(onKeyActivationChanged);
+          App.GarlaviaMMI.getInstance().onMenuEvent -= new App.GarlaviaMMI.MenuHandler(onMenuChanged);
+
           if (components != null)
           {
             components.Dispose();
