@@ -128,9 +128,9 @@ namespace Ui
 		/// Destructor.  Unregisters the hotkey.
 		private void  cleanup()
 		{
-			// Releases the handle before unregistering, which still passes Handle.
-			ReleaseHandle();
+			// Unregisters while Handle is still valid, then releases the handle.
 			unregisterKeys();
+			ReleaseHandle();
 			List<int> keys = this.myKeys;
 			if (keys is IDisposable)
 				((IDisposable) keys).Dispose();
