@@ -190,6 +190,7 @@ namespace Ui
       lock (ourLock)
       {
         // Draw bitmaps
+        myGraphics.Clear(Color.Transparent);
         foreach (Window window in myWindows)
         {
           if (window.Visible)
