@@ -100,6 +100,7 @@ namespace Ui
       {
         try
         {
+          App.GarlaviaMMI.getInstance().onDisplayEvent -= new App.GarlaviaMMI.DisplayHandler(onDisplay);
           if (components != null)
           {
             components.Dispose();
