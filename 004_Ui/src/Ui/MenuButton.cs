@@ -177,6 +177,7 @@ namespace Ui
             break;
           }
       }
+      graphics.Dispose();
       Module1.ReleaseDC(hWnd, dc);
     }
 
