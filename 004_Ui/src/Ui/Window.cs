@@ -123,7 +123,7 @@ namespace Ui
             myGraphics = Graphics.FromImage(bitmap);
             // Paints the whole bitmap with the window or popup background so no uninitialised
             // pixels show.
-            this.eraseRectangle(myBounds);
+            this.eraseRectanglePixel(new Rectangle(Point.Empty, myBounds.Size));
             return myId;
         }
 
