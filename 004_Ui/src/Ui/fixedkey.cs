@@ -73,18 +73,14 @@ namespace Ui
             if (keyInfo.keyId == this.id)
             {
                 this.keyInfo = keyInfo;
-                // Timers are set up only on the first matching event; later events replace keyInfo
-                // but leave the timers as they are.
-                if (!this.prepared)
-                {
-                    // Timeouts in milliseconds: long 2120, double 375, repeat start 1200, repeat
-                    // period 300.
-                    this.prepareTimer(ref this.timerLong, keyInfo.longClickWanted, 0x848, new EventHandler(this.timerLong_Tick));
-                    this.prepareTimer(ref this.timerDouble, keyInfo.doubleClickWanted, 0x177, new EventHandler(this.timerDouble_Tick));
-                    this.prepareTimer(ref this.timerRepeatStart, keyInfo.repeatWanted, 0x4b0, new EventHandler(this.timerRepeatStart_Tick));
-                    this.prepareTimer(ref this.timerRepeat, keyInfo.repeatWanted, 300, new EventHandler(this.timerRepeat_Tick));
-                    this.prepared = true;
-                }
+                // Timers are set up again on every matching event so they follow the latest keyInfo.
+                // Timeouts in milliseconds: long 2120, double 375, repeat start 1200, repeat
+                // period 300.
+                this.prepareTimer(ref this.timerLong, keyInfo.longClickWanted, 0x848, new EventHandler(this.timerLong_Tick));
+                this.prepareTimer(ref this.timerDouble, keyInfo.doubleClickWanted, 0x177, new EventHandler(this.timerDouble_Tick));
+                this.prepareTimer(ref this.timerRepeatStart, keyInfo.repeatWanted, 0x4b0, new EventHandler(this.timerRepeatStart_Tick));
+                this.prepareTimer(ref this.timerRepeat, keyInfo.repeatWanted, 300, new EventHandler(this.timerRepeat_Tick));
+                this.prepared = true;
             }
         }
 
@@ -100,8 +96,8 @@ namespace Ui
                     timer = new Timer();
                 }
                 timer.Interval = timeout;
-                // The handler is added on each enabled call, so calling this twice on one timer
-                // would fire the handler twice.
+                // The handler is removed before being added, so it is attached only once.
+                timer.Tick -= handler;
                 timer.Tick += handler;
             }
             else
