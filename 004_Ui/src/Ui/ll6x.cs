@@ -40,7 +40,7 @@ namespace Ui
                         IntPtr wp = m.WParam;
                         // Wheel forward becomes Up and backward becomes Down, whatever the size of
                         // the delta.
-                        if (wp.ToInt32() > 0) 
+                        if (unchecked((int)wp.ToInt64()) > 0) 
 						{
 							return KeyboardHandler.handleSpecialKeys(Keys.Up);
 						}
