@@ -21,9 +21,9 @@ namespace Win32Imports
             public static bool IsKeyPressed(int KeyCode)
             {
                 // The cast to short keeps the sign, so the shift is arithmetic; the mask then
-                // keeps bit 11 of the key state, e.g. 0x0800 gives true and 0x0001 gives false.
+                // keeps bit 15 of the key state, e.g. 0x8000 gives true and 0x0001 gives false.
                 return ((byte)(((short)Module1.GetAsyncKeyState(KeyCode))
-                                                >> 11) & 0x01) == 0x01;
+                                                >> 15) & 0x01) == 0x01;
             }
         }
 
