@@ -157,6 +157,10 @@ namespace MediaLib
             {
                 if (singleshot)
                 {
+                    if (myRingTimer != null)
+                    {
+                        myRingTimer.Dispose();
+                    }
                     myRingTimer = new System.Timers.Timer();
                     myRingTimer.Elapsed += new ElapsedEventHandler(ringTimeout);
                     myRingTimer.Interval = 1000;
