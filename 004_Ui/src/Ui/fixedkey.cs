@@ -49,6 +49,7 @@ namespace Ui
             {
                 try
                 {
+                    App.GarlaviaMMI.getInstance().onFixedKeyEvent -= new App.GarlaviaMMI.KeyHandler(this.onKeyActivationChanged);
                     IContainer container = this.components;
                     if (container != null)
                     {
