@@ -99,9 +99,7 @@ namespace App
         /// <param name="data">Received number as XML-message.</param>
         public void onHandleData(string data)
         {
-            MemoryStream ms = new MemoryStream(Encoding.GetEncoding(1251).GetBytes(data));
-            ms.Seek(0, SeekOrigin.Begin);
-            XmlTextReader reader = new XmlTextReader(ms);
+            XmlTextReader reader = new XmlTextReader(new StringReader(data));
             reader.XmlResolver = null;
             if (reader.Read())
             {
@@ -118,7 +116,6 @@ namespace App
             }
             reader.Close();
             if (reader != null) reader.Dispose();
-            if (ms != null) ms.Dispose();
         }
 
         #region IDisposable Members
