@@ -194,8 +194,8 @@ namespace Ui
 		protected override void  WndProc(ref Message m)
 		{
 			
-			// 0x312 is WM_HOTKEY; every other message goes to default handling.
-			if (m.Msg != 0x312)
+			// Every message other than WM_HOTKEY goes to default handling.
+			if (m.Msg != Win32Imports.Win32.WM.WM_HOTKEY)
 			{
 				base.WndProc(ref m);
 				return ;

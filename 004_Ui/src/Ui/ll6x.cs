@@ -26,14 +26,14 @@ namespace Ui
 				{
 					int msg = m.Msg;
 
-					if(msg == 0x100)
+					if(msg == Win32Imports.Win32.WM.WM_KEYDOWN)
 					{
-						// 0x100 is WM_KEYDOWN; the low 16 bits of WParam hold the virtual key
+						// The low 16 bits of WParam hold the virtual key
 						// code, which maps directly onto Keys.
 						return KeyboardHandler.handleSpecialKeys((Keys)((int)m.WParam & 0xffff));
 					}
-					else if(msg == 0x20a)
-					{	//WM_MOUSEWHEEL
+					else if(msg == Win32Imports.Win32.WM.WM_MOUSEWHEEL)
+					{
                         // The high word of WParam is the signed wheel delta. Its sign sets the
                         // sign of the whole value, so a positive delta (wheel forward) gives a
                         // positive int.
@@ -53,7 +53,7 @@ namespace Ui
 				}
 				else if(Main.getInstance().isDkbmActive())
 				{
-					if(m.Msg == 0x100) //WM_KEYDOWN
+					if(m.Msg == Win32Imports.Win32.WM.WM_KEYDOWN)
 					{
 						return KeyboardHandler.handleSpecialKeys((Keys)((int)m.WParam & 0xffff));
 					}
