@@ -147,23 +147,17 @@ namespace Ui
 				return ;
 			
 			int modifiers = 0;
-			System.Windows.Forms.Keys modKey = System.Windows.Forms.Keys.None;
-			// Values follow the Win32 MOD_ALT / MOD_SHIFT / MOD_CONTROL bits, matching the
-			// Modifiers enum.
 			if ((shortcut & System.Windows.Forms.Keys.Alt) != 0)
 			{
-				modifiers = 0x1;
-				modKey = System.Windows.Forms.Keys.Alt;
+				modifiers = (int) Modifiers.MOD_ALT;
 			}
 			if ((shortcut & System.Windows.Forms.Keys.Shift) != 0)
 			{
-				modifiers += 0x4;
-				modKey = System.Windows.Forms.Keys.Shift;
+				modifiers += (int) Modifiers.MOD_SHIFT;
 			}
 			if ((shortcut & System.Windows.Forms.Keys.Control) != 0)
 			{
-				modifiers += 0x2;
-				modKey = System.Windows.Forms.Keys.Control;
+				modifiers += (int) Modifiers.MOD_CONTROL;
 			}
 			// The action number doubles as the Win32 hotkey id, so it must be unique per
 			// registration; WndProc reports it back as the action.
