@@ -31,7 +31,6 @@ namespace Ui
                 this.InitializeComponent();
                 this.keyInfo = new App.KeyInfo(0, false, false, false, false, false);
                 this.mouseDown = false;
-                this.prepared = false;
                 // Forces the handle to exist before subscribing to key events.
                 IntPtr handle = base.Handle;
                 App.GarlaviaMMI.getInstance().onFixedKeyEvent += new App.GarlaviaMMI.KeyHandler(this.onKeyActivationChanged);
@@ -81,7 +80,6 @@ namespace Ui
                 this.prepareTimer(ref this.timerDouble, keyInfo.doubleClickWanted, 0x177, new EventHandler(this.timerDouble_Tick));
                 this.prepareTimer(ref this.timerRepeatStart, keyInfo.repeatWanted, 0x4b0, new EventHandler(this.timerRepeatStart_Tick));
                 this.prepareTimer(ref this.timerRepeat, keyInfo.repeatWanted, 300, new EventHandler(this.timerRepeat_Tick));
-                this.prepared = true;
             }
         }
 
@@ -242,7 +240,6 @@ namespace Ui
         #region Fields
         private App.KeyInfo keyInfo;
         private bool mouseDown;
-        private bool prepared;
         private const int TimeoutLong = 0x848;
         private const int TimeoutDouble = 0x177;
         private const int TimeoutRepeatStart = 0x4b0;
