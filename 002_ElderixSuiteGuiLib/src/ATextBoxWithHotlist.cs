@@ -264,8 +264,6 @@ namespace Elderix.Suite.GuiLib {
 						m_hotList.List.SelectedIndex = -1;
 					}
 				}
-				// Text shown from a highlighted list item is not user input and must not replace
-				// m_writtenText.
 				if (!m_isItemSelected) {
 					m_writtenText = Text;
 					if (m_hotlistActive) {
