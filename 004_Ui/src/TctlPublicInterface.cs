@@ -1,5 +1,5 @@
 // The handlers the SIP user agent calls with the PBX's answers (registration, media), moved here from
-// Module1.27.cs and Module1.28.cs, which stay out of the build (see README); the agent is stubs/Terminal.
+// Module1.SipMessages.cs and Module1.SipStack.cs, which stay out of the build (see README); the agent is stubs/Terminal.
 using System.Runtime.InteropServices;
 
 /// <summary>The cause a registration is rejected or lost with (see OnRegisterReject).</summary>
