@@ -403,31 +403,17 @@ namespace Ui
 
         private void onDefaultClick(object sender, EventArgs e)
         {
-            var savedTransportProtocol = myLoginInfo.transportProtocol;
-            var savedFtpUsePbx = myLoginInfo.ftpUsePbx;
-            var savedFtpServer = myLoginInfo.ftpServer;
-            var savedFtpUsername = myLoginInfo.ftpUsername;
-            var savedFtpPassword = myLoginInfo.ftpPassword;
-            var savedTrustedCertificates = myLoginInfo.trustedCertificates;
-            var savedPbxSipPort = myLoginInfo.PbxSipPort;
-            var savedUseDefaultPbxSipPort = myLoginInfo.useDefaultPbxSipPort;
-            myLoginInfo.setDefaultConnectionSettings();
-            // setDefaultConnectionSettings changes myLoginInfo itself, not a copy held by the
-            // dialog. The previous values are put back after the defaults are shown, so only
-            // Ok stores them.
-            init(myLoginInfo);
+            App.LoginInfo loginInfo = myLoginInfo;
+            App.LoginInfo defaults = new App.LoginInfo(loginInfo);
+            defaults.setDefaultConnectionSettings();
+            // The defaults are shown from a copy and the caller's LoginInfo stays the one Ok
+            // writes to, so Cancel leaves it as it was.
+            init(defaults);
+            myLoginInfo = loginInfo;
             // init sets the port from the stored value, and its checkbox handler may not fire when
             // Checked is already true. This call forces the default port for the current protocol
             // after the reset.
             setDefaultPbxSipPort();
-            myLoginInfo.transportProtocol = savedTransportProtocol;
-            myLoginInfo.ftpUsePbx = savedFtpUsePbx;
-            myLoginInfo.ftpServer = savedFtpServer;
-            myLoginInfo.ftpUsername = savedFtpUsername;
-            myLoginInfo.ftpPassword = savedFtpPassword;
-            myLoginInfo.trustedCertificates = savedTrustedCertificates;
-            myLoginInfo.PbxSipPort = savedPbxSipPort;
-            myLoginInfo.useDefaultPbxSipPort = savedUseDefaultPbxSipPort;
         }
 
         private void onTransportProtocolChange(object sender, EventArgs e)
