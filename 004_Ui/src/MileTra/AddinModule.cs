@@ -424,14 +424,7 @@ namespace MileTra {
                 object myItem = myInspector.CurrentItem;
                 try
                 {
-                    if (myItem is ContactItem)
-                    {
-                        CallContact myDialog = new CallContact();
-                        if (myDialog.init((ContactItem)myItem)) {
-                            myDialog.ShowDialog();
-                        }
-                        myDialog.Dispose();
-                    }
+                    showCallDialog(myItem);
                 }finally {
                     Marshal.ReleaseComObject(myItem);
                 }
@@ -460,17 +453,7 @@ namespace MileTra {
                     object myItem = myExplorer.Selection[1];
                     try
                     {
-                        if (myItem is ContactItem)
-                        {
-                            CallContact myDialog = new CallContact();
-                            // The dialog is shown only when init accepts the contact. It is
-                            // disposed either way, because ShowDialog does not dispose a modal
-                            // form.
-                            if (myDialog.init((ContactItem)myItem)) {
-                                myDialog.ShowDialog();
-                            }
-                            myDialog.Dispose();
-                        }
+                        showCallDialog(myItem);
                     }finally {
                         Marshal.ReleaseComObject(myItem);
                     }
@@ -478,6 +461,19 @@ namespace MileTra {
             }finally
             {
                 Marshal.ReleaseComObject(myExplorer);
+            }
+        }
+
+        private void showCallDialog(object myItem) {
+            if (myItem is ContactItem)
+            {
+                CallContact myDialog = new CallContact();
+                // The dialog is shown only when init accepts the contact. It is disposed either
+                // way, because ShowDialog does not dispose a modal form.
+                if (myDialog.init((ContactItem)myItem)) {
+                    myDialog.ShowDialog();
+                }
+                myDialog.Dispose();
             }
         }
 
