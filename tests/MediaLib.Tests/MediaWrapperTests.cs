@@ -95,6 +95,18 @@ public unsafe class MediaWrapperTests
     }
 
     [Fact]
+    public void KeyTonesInACallFollowTheKeypadGrid()
+    {
+        media.startVoice(0x7F000001, 4000, 5000, 0, 20, false, 0, false, 0, 0, "", "");
+        var stream = Streams.Values.Single(s => s.Rtps.Count == 1);
+        foreach (var key in new[] { ToneTable.ToneId.Dtmf1, ToneTable.ToneId.DtmfA, ToneTable.ToneId.Dtmf9, ToneTable.ToneId.DtmfStar, ToneTable.ToneId.Dtmf0, ToneTable.ToneId.DtmfHash })
+            media.generateTone((uint)key, false, false);
+        Assert.Equal(new[] { EEMStreamPipeGeneratorType.esgtToneDTMF1a, EEMStreamPipeGeneratorType.esgtToneDTMF1d, EEMStreamPipeGeneratorType.esgtToneDTMF3c,
+            EEMStreamPipeGeneratorType.esgtToneDTMF4a, EEMStreamPipeGeneratorType.esgtToneDTMF4b, EEMStreamPipeGeneratorType.esgtToneDTMF4c }, stream.Generators.Values.ToArray());
+        media.stopVoice();
+    }
+
+    [Fact]
     public void RecordingGivesWaveFile()
     {
         string dir = Path.Combine(Path.GetTempPath(), "rec" + Guid.NewGuid().ToString("N"));

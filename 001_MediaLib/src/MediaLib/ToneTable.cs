@@ -191,17 +191,16 @@ namespace MediaLib
 					return EEMStreamPipeGeneratorType.esgtToneHold;
 				case ToneTable.ToneId.Park:
 					return EEMStreamPipeGeneratorType.esgtTonePark;
-				// DTMF digits map by keypad row and column: row 1 is 1,2,3,A. 0 maps to DTMF1a and
-				// 1 to DTMF1b, so digits run one position ahead of the keypad layout. Star and
-				// hash take DTMF3c and DTMF3d.
+				// DTMF keys map by keypad row and column: row 1 is 1,2,3,A, row 2 is 4,5,6,B, row 3
+				// is 7,8,9,C and row 4 is *,0,#,D.
 				case ToneTable.ToneId.Dtmf0:
-					return EEMStreamPipeGeneratorType.esgtToneDTMF1a;
+					return EEMStreamPipeGeneratorType.esgtToneDTMF4b;
 				case ToneTable.ToneId.Dtmf1:
-					return EEMStreamPipeGeneratorType.esgtToneDTMF1b;
+					return EEMStreamPipeGeneratorType.esgtToneDTMF1a;
 				case ToneTable.ToneId.Dtmf2:
-					return EEMStreamPipeGeneratorType.esgtToneDTMF1c;
+					return EEMStreamPipeGeneratorType.esgtToneDTMF1b;
 				case ToneTable.ToneId.Dtmf3:
-					return EEMStreamPipeGeneratorType.esgtToneDTMF1d;
+					return EEMStreamPipeGeneratorType.esgtToneDTMF1c;
 				case ToneTable.ToneId.Dtmf4:
 					return EEMStreamPipeGeneratorType.esgtToneDTMF2a;
 				case ToneTable.ToneId.Dtmf5:
@@ -209,23 +208,23 @@ namespace MediaLib
 				case ToneTable.ToneId.Dtmf6:
 					return EEMStreamPipeGeneratorType.esgtToneDTMF2c;
 				case ToneTable.ToneId.Dtmf7:
-					return EEMStreamPipeGeneratorType.esgtToneDTMF2d;
-				case ToneTable.ToneId.Dtmf8:
 					return EEMStreamPipeGeneratorType.esgtToneDTMF3a;
-				case ToneTable.ToneId.Dtmf9:
+				case ToneTable.ToneId.Dtmf8:
 					return EEMStreamPipeGeneratorType.esgtToneDTMF3b;
+				case ToneTable.ToneId.Dtmf9:
+					return EEMStreamPipeGeneratorType.esgtToneDTMF3c;
 				case ToneTable.ToneId.DtmfA:
-					return EEMStreamPipeGeneratorType.esgtToneDTMF4a;
+					return EEMStreamPipeGeneratorType.esgtToneDTMF1d;
 				case ToneTable.ToneId.DtmfB:
-					return EEMStreamPipeGeneratorType.esgtToneDTMF4b;
+					return EEMStreamPipeGeneratorType.esgtToneDTMF2d;
 				case ToneTable.ToneId.DtmfC:
-					return EEMStreamPipeGeneratorType.esgtToneDTMF4c;
+					return EEMStreamPipeGeneratorType.esgtToneDTMF3d;
 				case ToneTable.ToneId.DtmfD:
 					return EEMStreamPipeGeneratorType.esgtToneDTMF4d;
 				case ToneTable.ToneId.DtmfStar:
-					return EEMStreamPipeGeneratorType.esgtToneDTMF3c;
+					return EEMStreamPipeGeneratorType.esgtToneDTMF4a;
 				case ToneTable.ToneId.DtmfHash:
-					return EEMStreamPipeGeneratorType.esgtToneDTMF3d;
+					return EEMStreamPipeGeneratorType.esgtToneDTMF4c;
 				default:
 					return EEMStreamPipeGeneratorType.esgtTonePeriodicRinging;
 			}
