@@ -3719,7 +3719,7 @@ internal partial class Module1
 					}
 					catch (OutOfMemoryException)
 					{
-						IntPtr newSize = new IntPtr((int)(*__pexit_list_size * 4u + 8u));
+						IntPtr newSize = new IntPtr((int)(*__pexit_list_size * 4u + 16u));
 						IntPtr oldBlock = new IntPtr((void*)begin);
 						IntPtr newBlock = Marshal.ReAllocHGlobal(oldBlock, newSize);
 						end = (delegate*<void>*)((byte*)newBlock.ToPointer() + usedBytes);
