@@ -152,9 +152,7 @@ namespace Elderix.Suite.GuiLib
         {
             if (this.InvokeRequired)
             {
-                // This call passes INVALID_GRID_IDX, which PutControl turns into "append at the
-                // end".
-                this.Invoke(new HandleControlIdxDelegate(PutControl), new object[] { ctrl, INVALID_GRID_IDX });
+                this.Invoke(new HandleControlIdxDelegate(InsertControl), new object[] { ctrl, index });
                 return;
             }
 

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Elderix.Suite.GuiLib;
@@ -102,6 +103,23 @@ public class GuiLibTests
         Assert.Equal(new Point(70 + master.Width, 80), docked.Location);
         Assert.Equal(new Point(300, 60 + master.Height), apart.Location);
         man.Dispose();
+    }
+
+    [Fact]
+    public void ControlInsertedFromAnotherThreadTakesItsIndex()
+    {
+        AGridControl grid = new AGridControl();
+        using (Form form = new Form { Controls = { grid } })
+        {
+            form.Show();
+            Button first = new Button(), second = new Button();
+            grid.InsertControl(first, 0);
+            Thread other = new Thread(() => grid.InsertControl(second, 0));
+            other.Start();
+            while (other.IsAlive) Application.DoEvents();
+            Assert.Equal(0, grid.GetControlGridPos(second).ToIndex());
+            Assert.Equal(1, grid.GetControlGridPos(first).ToIndex());
+        }
     }
 
     class Key : AFixedButton
