@@ -151,6 +151,17 @@ public class IpcTests : IClassFixture<IpcFixture>
     }
 
     [Fact]
+    public void SendRightAfterStartGoesOut()
+    {
+        using (IpcConnection connection = new IpcConnection(17866, 17667))
+        {
+            connection.start(); // as IpcProvider.init sends the initialised notice at once
+            connection.send("<initialised version=\"3.2\" />");
+            Assert.Equal("<initialised version=\"3.2\" />", ipc.next());
+        }
+    }
+
+    [Fact]
     public void MalformedRequestEndsReceiving()
     {
         using (IpcConnection connection = new IpcConnection(17766, 17767))

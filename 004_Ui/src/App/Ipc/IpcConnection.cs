@@ -44,6 +44,18 @@ namespace App.Ipc
                 myThread.SetApartmentState(ApartmentState.STA);
                 myThread.Name = "IpcConnection";
                 myIsAlive = true;
+                try
+                {
+                    // Bind to the local endpoint to receive datagrams, before the thread starts, so a
+                    // send right after start() finds the socket
+                    mySocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.IP);
+                    myEndPoint = new IPEndPoint(IPAddress.Loopback, myServerPort);
+                    mySocket.Bind(myEndPoint);
+                }
+                catch (SocketException socketException)
+                {
+                    myIsAlive = false;
+                }
                 myThread.Priority = ThreadPriority.Normal;
                 myThread.Start();
             }
@@ -116,10 +128,6 @@ namespace App.Ipc
         {
             try
             {
-                // Bind to the local endpoint to receive datagrams
-                mySocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.IP);
-                myEndPoint = new IPEndPoint(IPAddress.Loopback, myServerPort);
-                mySocket.Bind(myEndPoint);
                 while (myIsAlive)
                 {
                     receiveData();
