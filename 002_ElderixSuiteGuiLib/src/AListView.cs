@@ -524,6 +524,13 @@ namespace Elderix.Suite.GuiLib
     /// </summary>
     protected override void OnDrawSubItem(DrawListViewSubItemEventArgs e)
     {
+      // The selection bar is filled before the subitem draws, column 0 at its moved place
+      // included, so the cell content lands on top of it. Each call creates a new brush.
+      if (e.Item.Selected)
+      {
+        e.Graphics.FillRectangle(new SolidBrush(m_selectionColor), e.Bounds);
+      }
+
       // if first virtual sub item => draw parent
       if (e.ColumnIndex == 0)
       {
@@ -544,13 +551,6 @@ namespace Elderix.Suite.GuiLib
         }
       }
 
-
-      // The selection bar is filled before the subitem draws, so the cell content lands on top of
-      // it. Each call creates a new brush.
-      if (e.Item.Selected)
-      {
-        e.Graphics.FillRectangle(new SolidBrush(m_selectionColor), e.Bounds);
-      }
 
       AListSubItem subItem = e.SubItem as AListSubItem;
       if (subItem != null)
