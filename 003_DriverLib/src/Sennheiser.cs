@@ -187,8 +187,8 @@ namespace DriverLib
                 }
 
                 // The SDK is started without waiting for it to be ready, so the Connect below can
-                // run before it is listening. A failed connect is only traced, and the
-                // BeginReceive below then fails on the unconnected socket.
+                // run before it is listening. A failed connect drops the socket and throws, so the
+                // caller's init fails and a later one connects afresh.
                 Process.Start(InstalledPath);
                 // 8001 is used when neither port file exists. The common-data file is preferred
                 // over the per-user one.
@@ -228,22 +228,25 @@ namespace DriverLib
                 catch (Exception ex)
                 {
                     Trace.TraceInformation("mySocket.Connect() -> exception caught=" + ex.ToString());
+                    mySocket.Close();
+                    mySocket = null;
+                    throw;
                 }
-            }
 
-            //Start Again with data Receive
-            StateObject state = new StateObject();
-            state.workSocket = mySocket;
+                //Start Again with data Receive
+                StateObject state = new StateObject();
+                state.workSocket = mySocket;
 
-            // Begin receiving the data from the remote device.  
-            try
-            {
-                mySocket.BeginReceive(state.buffer, 0, StateObject.BufferSize, SocketFlags.None,
-                  new AsyncCallback(receiveCallback), state);
-            }
-            catch (Exception ex)
-            {
-                Trace.TraceInformation("mySocket.BeginReceive -> exception caught=" + ex.ToString());
+                // Begin receiving the data from the remote device, once for each connected socket.
+                try
+                {
+                    mySocket.BeginReceive(state.buffer, 0, StateObject.BufferSize, SocketFlags.None,
+                      new AsyncCallback(receiveCallback), state);
+                }
+                catch (Exception ex)
+                {
+                    Trace.TraceInformation("mySocket.BeginReceive -> exception caught=" + ex.ToString());
+                }
             }
         }
 
