@@ -257,9 +257,8 @@ namespace Elderix.Suite.GuiLib
                 {
                     if (frm.Visible)
                     {
-                        // The hidden state is cleared only when the master comes back while it
-                        // still belongs to a group; a lone master showing again keeps the flag
-                        // set.
+                        // The master is in its own stuck set, so every refresh while it is visible
+                        // marks it stuck, alone or not; the hidden state is cleared when it comes back.
                         if (m_masterHidden)
                         {
                             if (frm.IsStuckToOther)
