@@ -126,16 +126,9 @@ namespace App.Ipc
         /// </summary>
         private void threadFunction()
         {
-            try
+            while (myIsAlive)
             {
-                while (myIsAlive)
-                {
-                    receiveData();
-                }
-            }
-            catch (SocketException socketException)
-            {
-                myIsAlive = false;
+                receiveData();
             }
         }
 
